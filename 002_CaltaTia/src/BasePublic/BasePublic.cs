@@ -1,0 +1,20 @@
+using System.Windows.Forms;
+
+namespace CaltaTia.BasePublic
+{
+    public enum DataObjectTypes
+    {
+        Hibernate = 0,
+        WebService = 1
+    }
+
+    public enum ResizeType
+    {
+        ResizeX = 0,
+        ResizeY = 1,
+        ResizeXY = 2,
+        MoveX = 3,
+        MoveY = 4,
+        MoveXY = 5
+    }
+}

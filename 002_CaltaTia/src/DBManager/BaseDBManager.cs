@@ -11,7 +11,6 @@ using System.Data;
 
 using System.Data.OleDb;
 using System.Data.OracleClient;
-using CaltaTia.Delegate;
 using CaltaTia.Log;
 using CaltaTia.BasePublic;
 using MySQLDriverCS;

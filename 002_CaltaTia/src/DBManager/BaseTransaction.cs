@@ -26,6 +26,7 @@ namespace CaltaTia.DBManager
         /// 事务接口对象
         /// </summary>
         private IDbTransaction _objTransaction = null;
+        private int _nPos = 0;
         #endregion
 
         #region 构造方法
@@ -45,6 +46,7 @@ namespace CaltaTia.DBManager
         public BaseTransaction(int nPos)
         {
             // 获取连接
+            this._nPos = nPos;
             this._objConn = BaseDBManager.getInstance(nPos).GetConnection();
         }
         #endregion
@@ -55,12 +57,12 @@ namespace CaltaTia.DBManager
         /// </summary>
         public virtual IDbTransaction BeginTransaction()
         {
-            // Fetches a connection from the default instance when none is held, so a transaction
+            // Fetches a connection from this transaction's instance when none is held, so a transaction
             // can still be opened.
             if (this._objConn == null)
             {
                 // 获取连接
-                this._objConn = BaseDBManager.getInstance().GetConnection();
+                this._objConn = BaseDBManager.getInstance(this._nPos).GetConnection();
             }
 
             // 开启事务
@@ -78,7 +80,7 @@ namespace CaltaTia.DBManager
         {
             // Passing the held transaction places the statement inside it; if BeginTransaction was
             // never called, the transaction argument is null.
-            return BaseDBManager.getInstance().ExceuteSQL(strSQL, this._objConn, this._objTransaction);
+            return BaseDBManager.getInstance(this._nPos).ExceuteSQL(strSQL, this._objConn, this._objTransaction);
         }
 
         /// <summary>
@@ -89,7 +91,7 @@ namespace CaltaTia.DBManager
         /// <returns>封装DataAdapter的Fill方法填充后的数据表</returns>
         public virtual DataSet ExcecuteQuerySQL(string strSQL, string strTableName)
         {
-            return BaseDBManager.getInstance().ExcecuteQuerySQL(strSQL, strTableName, this._objConn, this._objTransaction);
+            return BaseDBManager.getInstance(this._nPos).ExcecuteQuerySQL(strSQL, strTableName, this._objConn, this._objTransaction);
         }
 
         /// <summary>
@@ -105,7 +107,7 @@ namespace CaltaTia.DBManager
             }
 
             // 数据库关闭连接方法
-            BaseDBManager.getInstance().CloseConnection(this._objConn); // 释放连接
+            BaseDBManager.getInstance(this._nPos).CloseConnection(this._objConn); // 释放连接
         }
 
         /// <summary>
@@ -121,7 +123,7 @@ namespace CaltaTia.DBManager
             }
 
             // 数据库关闭连接方法
-            BaseDBManager.getInstance().CloseConnection(this._objConn); // 释放连接
+            BaseDBManager.getInstance(this._nPos).CloseConnection(this._objConn); // 释放连接
         }
         #endregion
     }

@@ -121,9 +121,9 @@ namespace CaltaTia.BasePublic
 			int nArrayLen=bytArray.Length;
 			for(int i=0;i<nArrayLen;i++)
 			{
-				// Each byte becomes its hexadecimal text, so the BCD bytes 0x12,0x34 give "1234".
+				// Each byte becomes its two-digit hexadecimal text, so the BCD bytes 0x12,0x05 give "1205".
 				// Read as decimal, that text is the encoded number.
-				strTemp+=Convert.ToString(bytArray[i],16);
+				strTemp+=Convert.ToString(bytArray[i],16).PadLeft(2,'0');
 			}
 			lngValue = BasePubfun.ConvertToInt64(strTemp);
 			return lngValue;	

@@ -910,7 +910,7 @@ namespace CaltaTia.BasePublic
             string strValue = "";
             for (int i = 0; i < bytData.Length; i++)
             {
-                strValue += Convert.ToString(bytData[i], 16);
+                strValue += Convert.ToString(bytData[i], 16).PadLeft(2, '0');
             }
             return nReturn = ConvertToInt64(strValue);
         }
@@ -926,7 +926,7 @@ namespace CaltaTia.BasePublic
             int nLen = bytArray.Length;
             for (int i = 0; i < nLen; i++)
             {
-                strValue += Convert.ToString(bytArray[i], 16);
+                strValue += Convert.ToString(bytArray[i], 16).PadLeft(2, '0');
             }
             return lReturn = ConvertToInt64(strValue);
         }

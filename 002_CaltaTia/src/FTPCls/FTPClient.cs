@@ -144,7 +144,7 @@ namespace CaltaTia.FTPCls
 
         private FtpWebRequest CreateRequest(string url, string method)
         {
-            FtpWebRequest request = WebRequest.Create(url) as FtpWebRequest;
+            FtpWebRequest request = WebRequest.Create(new UriBuilder(url) { Port = port }.Uri) as FtpWebRequest;
             request.Credentials = new NetworkCredential(userId, password);
             request.Proxy = proxy;
             request.KeepAlive = false;

@@ -169,11 +169,11 @@ namespace CaltaTia.ProcessProtect
                     if (procList.Length < 1)
                     {
                         ProcessStartInfo objStartInfo = new ProcessStartInfo();
-                        objStartInfo.FileName = this.ProtectProcName;
+                        objStartInfo.FileName = this.ProtectProcName + ".exe";
                         objStartInfo.Arguments = this.MyProcessName;
                         // Both the working directory and the existence check use this process's
                         // current directory, not the folder of its executable.
-                        objStartInfo.WorkingDirectory = ".\\";
+                        objStartInfo.WorkingDirectory = ".";
                         // If the executable is missing, the flag is cleared and the loop ends
                         // after the current sleep.
                         if (System.IO.File.Exists(".\\" + this.ProtectProcName + ".exe"))

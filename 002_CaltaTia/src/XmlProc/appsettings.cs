@@ -10,7 +10,7 @@ namespace CaltaTia.XmlProc
             @"Provider=SQLOLEDB.1;Persist Security Info=True;Initial Catalog=SQL SERVER;Data Source=127.0.0.1;User Id=sa;Password=;";
         private string _strLogFilePath = @".\log\";
 
-        private XmlProcessor _objXmlProcessor = new XmlProcessor(System.Windows.Forms.Application.StartupPath + @".\", "AppSettings.xml");
+        private XmlProcessor _objXmlProcessor = new XmlProcessor(System.Windows.Forms.Application.StartupPath + @"\", "AppSettings.xml");
 
         /// <summary>
         /// 构造函数

@@ -15,6 +15,12 @@ namespace CaltaTia.BasePublic
         ResizeXY = 2,
         MoveX = 3,
         MoveY = 4,
-        MoveXY = 5
+        MoveXY = 5,
+        // 晨间日记使用的名称
+        WIDTH = ResizeXY,
+        LEFT = MoveX,
+        TOP = MoveY,
+        LOCATION = MoveXY,
+        NONE = 6
     }
 }

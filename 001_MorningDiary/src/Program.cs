@@ -1,0 +1,49 @@
+using System;
+using System.Data.Common;
+using System.Windows.Forms;
+using CaltaTia.BasePublic;
+using CaltaTia.DBManager;
+using CaltaTia.XmlProc;
+using MorningDiary._01_Forms;
+
+namespace MorningDiary
+{
+    static class Program
+    {
+        /// <summary>
+        /// 应用程序的主入口点：读取 AppSettings.xml，设置数据库和日志，加载系统配置，打开登录界面
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            AppSettings objAppSettings = new AppSettings();
+            //数据文件 相对路径（.\）在程序目录下
+            DbConnectionStringBuilder objConnBuilder = new DbConnectionStringBuilder();
+            objConnBuilder.ConnectionString = objAppSettings.DBConnection;
+            string strDBFile = Convert.ToString(objConnBuilder["Data Source"]);
+            if (strDBFile.StartsWith(".\\"))
+            {
+                strDBFile = Application.StartupPath + strDBFile.Substring(1);
+                objConnBuilder["Data Source"] = strDBFile;
+            }
+            GlobalDefine.g_strDBFile = strDBFile;
+            BaseParamsManager.SetDBManagerParams(objAppSettings.DBType, objConnBuilder.ConnectionString, 10, "");
+            BaseParamsManager.LogPath = objAppSettings.LogFilePath;
+
+            GlobalDefine.g_hasSystemConfig = TB_SystemConfig.GetSystemConfig();
+            GlobalDefine.objLoginForm = new frmLogin();
+            Application.Run(GlobalDefine.objLoginForm);
+        }
+
+        /// <summary>
+        /// 压缩修复数据文件
+        /// </summary>
+        public static void CompactAccessDB()
+        {
+            AccessMDBOperate.CompactAccessDB(BaseParamsManager.GetParamsInstance().ConnectionString, GlobalDefine.g_strDBFile);
+        }
+    }
+}

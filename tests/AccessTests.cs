@@ -106,7 +106,11 @@ namespace Tests
             objTrans.BeginTransaction();
             Assert.Equal(1, objTrans.ExceuteSQL("insert into SystemConfig values ('a', '1', 1)"));
             Assert.Single(objTrans.ExcecuteQuerySQL("select * from SystemConfig", "SystemConfig").Tables[0].Rows);
+            // a table made on demand during the save (as TB_DataSynch does it) goes into the open transaction
+            AccessMDBOperate.CreateMDBTable("DataSynch", new[] { "SynchID" }, new[] { "SynchID", "SynchTime" }, new[] { "AutoIncrement", "Text" }, new[] { 12, 32 });
+            Assert.Equal(1, objTrans.ExceuteSQL("insert into DataSynch (SynchTime) values ('12:00')"));
             objTrans.Commit();
+            Assert.True(AccessMDBOperate.GetTables("DataSynch"));
 
             objTrans = new BaseTransaction();
             objTrans.BeginTransaction();

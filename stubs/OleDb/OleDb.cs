@@ -7,7 +7,9 @@
  * names, and "text" as a string where no column has that name, as Access does; Access's Format()
  * is the function in AccessFormat.cs.
  */
+using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using Mono.Data.Sqlite;
 
 namespace System.Data.OleDb
@@ -20,6 +22,7 @@ namespace System.Data.OleDb
     internal class OleDbConnection : IDbConnection
     {
         private string _strConnectionString;
+        private string _strDataFile;
         private SqliteConnection _objConn;
 
         public OleDbConnection(string strConnectionString)
@@ -30,6 +33,11 @@ namespace System.Data.OleDb
         internal SqliteConnection SqliteConnection
         {
             get { return _objConn; }
+        }
+
+        internal string DataFile
+        {
+            get { return _strDataFile; }
         }
 
         /// <summary>
@@ -44,8 +52,9 @@ namespace System.Data.OleDb
                 objBuilder.ConnectionString = value;
                 object objFile;
                 objBuilder.TryGetValue("Data Source", out objFile);
+                _strDataFile = Convert.ToString(objFile).Trim().Replace('\\', Path.DirectorySeparatorChar);
                 SqliteConnectionStringBuilder objSqlite = new SqliteConnectionStringBuilder();
-                objSqlite.DataSource = Convert.ToString(objFile).Trim().Replace('\\', Path.DirectorySeparatorChar);
+                objSqlite.DataSource = _strDataFile;
                 _strConnectionString = value;
                 _objConn = new SqliteConnection(objSqlite.ConnectionString);
             }
@@ -124,13 +133,39 @@ namespace System.Data.OleDb
 
     internal class OleDbTransaction : IDbTransaction
     {
+        private static List<OleDbTransaction> _lstOpen = new List<OleDbTransaction>();
         private OleDbConnection _objConnection;
         private SqliteTransaction _objTrans;
+        private Thread _objThread = Thread.CurrentThread;
 
         internal OleDbTransaction(OleDbConnection objConnection, SqliteTransaction objTrans)
         {
             _objConnection = objConnection;
             _objTrans = objTrans;
+            lock (_lstOpen)
+            {
+                _lstOpen.Add(this);
+            }
+        }
+
+        /// <summary>
+        /// The transaction that this thread holds open on objConn's data file through another
+        /// connection, or null.
+        /// </summary>
+        internal static OleDbTransaction HeldByThisThread(OleDbConnection objConn)
+        {
+            lock (_lstOpen)
+            {
+                return _lstOpen.Find(t => t._objThread == Thread.CurrentThread && t._objConnection != objConn && t._objConnection.DataFile == objConn.DataFile);
+            }
+        }
+
+        private void Ended()
+        {
+            lock (_lstOpen)
+            {
+                _lstOpen.Remove(this);
+            }
         }
 
         internal SqliteTransaction SqliteTransaction
@@ -150,16 +185,19 @@ namespace System.Data.OleDb
 
         public void Commit()
         {
+            Ended();
             _objTrans.Commit();
         }
 
         public void Rollback()
         {
+            Ended();
             _objTrans.Rollback();
         }
 
         public void Dispose()
         {
+            Ended();
             _objTrans.Dispose();
         }
     }
@@ -167,10 +205,12 @@ namespace System.Data.OleDb
     internal class OleDbCommand
     {
         private SqliteCommand _objCmd;
+        private OleDbConnection _objConnection;
         private OleDbTransaction _objTransaction;
 
         public OleDbCommand(string strSQL, OleDbConnection objConn)
         {
+            _objConnection = objConn;
             _objCmd = new SqliteCommand(strSQL, objConn.SqliteConnection);
         }
 
@@ -190,10 +230,19 @@ namespace System.Data.OleDb
         }
 
         /// <summary>
-        /// The rows the statement changed (0 for one that changes none).
+        /// The rows the statement changed (0 for one that changes none). SQLite lets one connection
+        /// write at a time: a statement outside any transaction, while this thread holds one open on
+        /// the same file through another connection (it would wait for ever), runs inside that one;
+        /// Jet lets it through, for example a table that ADOX creates while a save is under way.
         /// </summary>
         public int ExecuteNonQuery()
         {
+            OleDbTransaction objHeld = _objTransaction == null ? OleDbTransaction.HeldByThisThread(_objConnection) : null;
+            if (objHeld != null)
+            {
+                _objCmd.Connection = ((OleDbConnection)objHeld.Connection).SqliteConnection;
+                _objCmd.Transaction = objHeld.SqliteTransaction;
+            }
             return _objCmd.ExecuteNonQuery();
         }
     }

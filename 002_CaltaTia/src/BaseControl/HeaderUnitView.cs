@@ -550,7 +550,9 @@ namespace CaltaTia.BaseControl
                    {
                        if (SelectedRows[0].Cells[index].Visible)
                        {
-                           this.CurrentCell = SelectedRows[0].Cells[index];
+                           // Mono selects the row again on every CurrentCell set, which raises this event again
+                           if (this.CurrentCell != SelectedRows[0].Cells[index])
+                               this.CurrentCell = SelectedRows[0].Cells[index];
                            break;
                        }
                    }

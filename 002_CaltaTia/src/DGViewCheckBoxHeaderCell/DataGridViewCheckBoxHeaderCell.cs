@@ -84,5 +84,24 @@ namespace CaltaTia.DGViewCheckBoxHeaderCell
             }
             base.OnMouseClick(e);
         }
+
+        // Mono's DataGridView raises only ColumnHeaderMouseClick for a click on a column header and
+        // never calls the header cell's OnMouseClick, so the cell takes that event and hands it on.
+        DataGridView _dgvOwner;
+        protected override void OnDataGridViewChanged()
+        {
+            if (_dgvOwner != null)
+                _dgvOwner.ColumnHeaderMouseClick -= DataGridView_ColumnHeaderMouseClick;
+            _dgvOwner = DataGridView;
+            if (_dgvOwner != null && System.Type.GetType("Mono.Runtime") != null)
+                _dgvOwner.ColumnHeaderMouseClick += DataGridView_ColumnHeaderMouseClick;
+            base.OnDataGridViewChanged();
+        }
+
+        private void DataGridView_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            if (e.ColumnIndex == ColumnIndex)
+                OnMouseClick(e);
+        }
     }
 }

@@ -267,7 +267,7 @@ namespace CaltaTia.JpgMap
         public void LoadImageJpg()
         {
             pictureBox1.SizeMode = PictureBoxSizeMode.AutoSize;
-            pictureBox1.Image = Image.FromFile(_strMapImageUrl);
+            pictureBox1.Image = new Bitmap(Image.FromFile(_strMapImageUrl)); //Mono的libgdiplus整幅绘制24位JPG时显示空白，复制成32位位图
             //地图居中
             int nW = this.Width / 2;
             int nH = this.Height / 2;
@@ -430,7 +430,7 @@ namespace CaltaTia.JpgMap
         public void ZoomRestore()
         {
             pictureBox1.SizeMode = PictureBoxSizeMode.AutoSize;
-            pictureBox1.Image = Image.FromFile(_strMapImageUrl);
+            pictureBox1.Image = new Bitmap(Image.FromFile(_strMapImageUrl)); //Mono的libgdiplus整幅绘制24位JPG时显示空白，复制成32位位图
             //
             ImageZoomCenterAdjust();
         }
@@ -731,9 +731,6 @@ namespace CaltaTia.JpgMap
             double nShowIconX = pictureBox1.Width * mp.X + pictureBox1.Left;
             double nShowIconY = pictureBox1.Height * mp.Y + pictureBox1.Top;
 
-            //设置网点位置
-            mp.ShowIcon.Left = System.Convert.ToInt32(nShowIconX - mp.ShowIcon.Width / 2);
-            mp.ShowIcon.Top = System.Convert.ToInt32(nShowIconY - mp.ShowIcon.Height / 2);
             //大小
             mp.ShowIcon.Width = pictureBox1.Width / 300;
             if (mp.ShowIcon.Width > 10)
@@ -741,6 +738,9 @@ namespace CaltaTia.JpgMap
                 mp.ShowIcon.Width = 10;
             }
             mp.ShowIcon.Height = mp.ShowIcon.Width;
+            //设置网点位置
+            mp.ShowIcon.Left = System.Convert.ToInt32(nShowIconX - mp.ShowIcon.Width / 2);
+            mp.ShowIcon.Top = System.Convert.ToInt32(nShowIconY - mp.ShowIcon.Height / 2);
             //可视
             mp.ShowIcon.Visible = true;
             mp.ShowIcon.BringToFront();

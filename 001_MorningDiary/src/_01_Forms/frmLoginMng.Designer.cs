@@ -132,6 +132,7 @@ namespace MorningDiary._01_Forms
             // frmLoginMng
             // 
             this.AcceptButton = this.btnSave;
+            this.CancelButton = this.btnQuit;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(280, 205);

@@ -94,7 +94,7 @@ namespace MorningDiary._01_Forms
             this.colUpdateTime.DataPropertyName = "UpdateTime";
             this.colUpdateTime.HeaderText = "更新时间";
             this.colUpdateTime.Name = "colUpdateTime";
-            this.colUpdateTime.Width = 110;
+            this.colUpdateTime.Width = 120;
             // 
             // label1
             // 

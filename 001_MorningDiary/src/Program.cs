@@ -34,6 +34,8 @@ namespace MorningDiary
             BaseParamsManager.LogPath = objAppSettings.LogFilePath;
 
             GlobalDefine.g_hasSystemConfig = TB_SystemConfig.GetSystemConfig();
+            //保存日记时在事务中写同步记录，事务进行中不能另开连接建表，所以启动时先建好同步记录的数据表
+            _02_DBObject.TB_DataSynch.CreateTable();
             GlobalDefine.objLoginForm = new frmLogin();
             Application.Run(GlobalDefine.objLoginForm);
         }

@@ -308,6 +308,8 @@ namespace MorningDiary
             for (int i = 0; i < nCount; i++)
             {
                 TB_SystemConfig _objFindData = _objDataList[i];
+                if (CheckDontSynch(_objFindData.Item))
+                    continue;
                 bool bOK = _02_DBObject.TB_DataBak.AddDataBakRec(_objFindData.GetDeleteSQL(), _objFindData.GetInsertSQL());
                 if (!bOK)
                 {

@@ -13,6 +13,7 @@
  */
 using System;
 using System.Data;
+using System.Data.Common;
 using System.IO;
 using System.Windows.Forms;
 using CaltaTia.BasePublic;
@@ -59,13 +60,10 @@ namespace MorningDiary._04_DataBak
 
                 //同步数据库：本地数据库的连接串，数据源换成同步目录中的文件
                 BaseDBParams objParams = BaseParamsManager.GetParamsInstance();
-                string[] arrConnPart = objParams.ConnectionString.Split(';');
-                for (int i = 0; i < arrConnPart.Length; i++)
-                {
-                    if (arrConnPart[i].Split('=')[0].Trim().ToLower().Equals("data source"))
-                        arrConnPart[i] = "Data Source=" + strSynchFile;
-                }
-                BaseParamsManager.SetDBManagerParams(SYNCH_DB_POS, objParams.DbConnectType, string.Join(";", arrConnPart), objParams.DBConnectSize, objParams.CharSet);
+                DbConnectionStringBuilder objConnBuilder = new DbConnectionStringBuilder();
+                objConnBuilder.ConnectionString = objParams.ConnectionString;
+                objConnBuilder["Data Source"] = strSynchFile;
+                BaseParamsManager.SetDBManagerParams(SYNCH_DB_POS, objParams.DbConnectType, objConnBuilder.ConnectionString, objParams.DBConnectSize, objParams.CharSet);
                 bSynchDBOpen = true;
 
                 //上传本机的修改记录
@@ -108,8 +106,11 @@ namespace MorningDiary._04_DataBak
                     TB_DataBak objData = new TB_DataBak();
                     objData.BakSQLDelete = Pubfun.StringDecrypt(Convert.ToString(dataRow[TB_DataBak.__BakSQL_Delete]), 1);
                     objData.BakSQLInsert = Pubfun.StringDecrypt(Convert.ToString(dataRow[TB_DataBak.__BakSQL_Insert]), 1);
-                    //删除的记录没有插入语句，删除不到也不算失败
-                    objData.ExceuteBakSQL();
+                    //删除的记录没有插入语句，只执行删除；删除不到也不算失败
+                    if (objData.BakSQLInsert.Equals(""))
+                        BaseDBManager.getInstance().ExceuteSQL(objData.BakSQLDelete);
+                    else
+                        objData.ExceuteBakSQL();
                 }
 
                 TB_SystemConfig.SetSystemConfig(TB_SystemConfig.Item_Synch_LastTime, dtTo.ToString("yyyy-MM-dd HH:mm:ss"));

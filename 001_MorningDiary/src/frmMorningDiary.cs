@@ -668,7 +668,15 @@ namespace MorningDiary
                 return;
             }
 
-            //保存重要纪念日
+            //保存重要纪念日：先删除当天原有的纪念日，再逐条保存
+            string strDeleteSpecialDay = "delete from SpecialDay where Format(DiaryDate, \"yyyy-mm-dd\") ='" + dtpDate.Value.ToString("yyyy-MM-dd") + "'";
+            if (objBaseTransaction.ExceuteSQL(strDeleteSpecialDay) < 0)
+            {
+                objBaseTransaction.Rollback();
+                MessageBox.Show("数据库连接失败[Delete SpecialDay]!");
+                return;
+            }
+            TB_DataSynch.AddDataSynchRec(objBaseTransaction, strDeleteSpecialDay, "");
             int nSpecialDayCount = lstSpecialDay.Items.Count;
             for (int i = 0; i < nSpecialDayCount; i++)
             {
@@ -910,6 +918,7 @@ namespace MorningDiary
             objMngfrm.ShowDialog();
             DeleteHotKey();
             SetHotKey();
+            LoadTitle();
         }
 
         private void mnuHelpWeb_Click(object sender, EventArgs e)

@@ -96,7 +96,7 @@ namespace MorningDiary.DBObject
         {
             string strDeleteSql = "delete from " + TABLE_NAME
                                 + " where Format(DiaryDate, \"yyyy-mm-dd\") ='"
-                                + DiaryDate.ToString("yyyy-MM-dd") + "'";
+                                + DiaryDate.ToString("yyyy-MM-dd") + "' and Comment='" + ProcIllegalString(Comment) + "'";
             return strDeleteSql;
         }
 

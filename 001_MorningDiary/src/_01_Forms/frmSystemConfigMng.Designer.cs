@@ -308,7 +308,6 @@ namespace MorningDiary._01_Forms
             this.txtHotKeyShow.Name = "txtHotKeyShow";
             this.txtHotKeyShow.Size = new System.Drawing.Size(88, 21);
             this.txtHotKeyShow.TabIndex = 17;
-            this.txtHotKeyShow.Visible = false;
             // 
             // label13
             // 
@@ -318,7 +317,6 @@ namespace MorningDiary._01_Forms
             this.label13.Size = new System.Drawing.Size(77, 12);
             this.label13.TabIndex = 16;
             this.label13.Text = "显示日记窗口";
-            this.label13.Visible = false;
             // 
             // txtHotKeyHideP
             // 

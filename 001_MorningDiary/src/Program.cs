@@ -11,15 +11,22 @@ namespace MorningDiary
     static class Program
     {
         /// <summary>
-        /// 应用程序的主入口点：读取 AppSettings.xml，设置数据库和日志，加载系统配置，打开登录界面
+        /// 应用程序的主入口点：读取 AppSettings.xml，打开登录界面
         /// </summary>
         [STAThread]
         static void Main()
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            Start(new AppSettings());
+            Application.Run(GlobalDefine.objLoginForm);
+        }
 
-            AppSettings objAppSettings = new AppSettings();
+        /// <summary>
+        /// 设置数据库和日志，加载系统配置，创建登录界面
+        /// </summary>
+        internal static void Start(AppSettings objAppSettings)
+        {
             //数据文件 相对路径（.\）在程序目录下
             DbConnectionStringBuilder objConnBuilder = new DbConnectionStringBuilder();
             objConnBuilder.ConnectionString = objAppSettings.DBConnection;
@@ -37,7 +44,6 @@ namespace MorningDiary
             //保存日记时在事务中写同步记录，事务进行中不能另开连接建表，所以启动时先建好同步记录的数据表
             _02_DBObject.TB_DataSynch.CreateTable();
             GlobalDefine.objLoginForm = new frmLogin();
-            Application.Run(GlobalDefine.objLoginForm);
         }
 
         /// <summary>

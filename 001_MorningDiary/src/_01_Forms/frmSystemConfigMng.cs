@@ -362,6 +362,7 @@ namespace MorningDiary._01_Forms
                 return; 
             }
             BaseTransaction trans = new BaseTransaction();
+            trans.BeginTransaction();
             int index = 0;
             for (index = 0; index < 8; index++)
             {

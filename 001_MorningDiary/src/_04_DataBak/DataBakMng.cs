@@ -17,7 +17,7 @@ namespace MorningDiary._04_DataBak
             {
                 if (!GlobalDefine.g_hasSystemConfig.ContainsKey("Item_Bak_Dir"))
                 {
-                    sBakDir = Application.StartupPath + ".\\DataBak";
+                    sBakDir = Application.StartupPath + "\\DataBak";
                 }
                 else
                 {

@@ -10,7 +10,7 @@ namespace CaltaTia.BaseControl
     /// <summary>
     /// 系统名称： HtmlEditor.cs
     /// 功能描述：HTML编辑器。Mono 下 WebBrowser 没有引擎，这里用多行文本框显示 HTML 的文本，
-    /// 取回 Text 时把输入的文本转成 HTML（特殊字符转成实体，换行转成 &lt;BR&gt;）
+    /// 取回 Text 时把输入的文本转成 HTML（&amp;、&lt;、&gt; 转成实体，换行转成 &lt;BR&gt;）
     /// </summary>
     public class HtmlEditor : UserControl
     {
@@ -63,7 +63,7 @@ namespace CaltaTia.BaseControl
                 string[] arrLines = _txtContent.Lines;
                 for (int i = 0; i < arrLines.Length; i++)
                 {
-                    arrLines[i] = WebUtility.HtmlEncode(arrLines[i]);
+                    arrLines[i] = arrLines[i].Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
                 }
                 return String.Join("<BR>", arrLines);
             }

@@ -35,7 +35,6 @@ namespace CaltaTia.BaseControl
         {
             _txtContent.Multiline = true;
             _txtContent.AcceptsReturn = true;
-            _txtContent.AcceptsTab = true;
             _txtContent.ScrollBars = ScrollBars.Vertical;
             _txtContent.BorderStyle = BorderStyle.None;
             _txtContent.Dock = DockStyle.Fill;

@@ -126,11 +126,20 @@ namespace Tests
         [Fact]
         public void CreateMDBTableMakesTheTableThatGetTablesFinds()
         {
+            // each call hands its pooled connection back: with a pool of 2, a third call and the queries after it do not wait
+            BaseParamsManager.SetDBManagerParams(0, 2, BaseParamsManager.GetParamsInstance(0).ConnectionString, 2, "");
+            BaseDBManager.Reset();
             Assert.False(AccessMDBOperate.GetTables("DataBak"));
-            AccessMDBOperate.CreateMDBTable("DataBak", new[] { "BakID" }, new[] { "BakID", "BakTime", "BakSQLDelete" },
-                new[] { "AutoIncrement", "Text", "Memo" }, new[] { 12, 8, 16 });
-            AccessMDBOperate.CreateMDBTable("AddressList", new[] { "ListID" }, new[] { "ListID", "Name", "UpdateCount" },
-                new[] { "Text", "Text", "Int" }, new[] { 81, 64, 16 });
+            Task objCreate = Task.Run(() =>
+            {
+                AccessMDBOperate.CreateMDBTable("DataBak", new[] { "BakID" }, new[] { "BakID", "BakTime", "BakSQLDelete" },
+                    new[] { "AutoIncrement", "Text", "Memo" }, new[] { 12, 8, 16 });
+                AccessMDBOperate.CreateMDBTable("AddressList", new[] { "ListID" }, new[] { "ListID", "Name", "UpdateCount" },
+                    new[] { "Text", "Text", "Int" }, new[] { 81, 64, 16 });
+                AccessMDBOperate.CreateMDBTable("Habit", new[] { "HabitID" }, new[] { "HabitID" }, new[] { "Text" }, new[] { 81 });
+                Query("select * from Habit");
+            });
+            Assert.True(objCreate.Wait(5000));
             Assert.True(AccessMDBOperate.GetTables("DataBak"));
             Assert.True(AccessMDBOperate.GetTables("AddressList"));
             Assert.False(AccessMDBOperate.GetTables("Inspiration"));

@@ -20,6 +20,22 @@ namespace Tests
         }
 
         [Fact]
+        public void MonthValidatorFromManagerRefusesEmptyUnlessAllowedAndCodesEachFailure()
+        {
+            IBaseValidator objValidator = ValidationManager.GetMonthValidator();
+            Assert.False(objValidator.IsValid(null));
+            Assert.Equal("不能为空！", objValidator.GetMessage());
+            Assert.Equal(1, objValidator.GetValidationCode());
+            ((BaseValidator)objValidator).IsCanNull = true;
+            Assert.True(objValidator.IsValid(null));
+
+            objValidator = ValidationManager.GetMonthValidator();
+            Assert.False(objValidator.IsValid("2024-13"));
+            Assert.Equal(1, objValidator.GetValidationCode());
+            Assert.True(ValidationManager.GetMonthValidator().IsValid("2024/03"));
+        }
+
+        [Fact]
         public void ContainerStopsAtFirstFailingValidatorAndTakesItsMessage()
         {
             ValidatorContainer objContainer = new ValidatorContainer();

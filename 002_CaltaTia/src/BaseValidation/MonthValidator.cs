@@ -32,7 +32,7 @@ namespace CaltaTia.BaseValidation
         {
             if(objValue==null)
             {
-                if(!this._IsCanNull)
+                if(this._IsCanNull)
                 {
                     _strMessage ="数据校验通过！";
                     return true;
@@ -40,6 +40,7 @@ namespace CaltaTia.BaseValidation
                 else
                 {
                     _strMessage = "不能为空！";
+                    _intValidationCode = 1;
                     return false;
                 }
             }
@@ -51,6 +52,7 @@ namespace CaltaTia.BaseValidation
             if(!bRet)
             {
                 _strMessage = "必须是月份格式！（YYYY-MM或YYYY/MM或YYYYMM）";
+                _intValidationCode = 1;
             }
             else
             {

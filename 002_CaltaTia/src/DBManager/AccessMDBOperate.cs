@@ -119,7 +119,7 @@ namespace CaltaTia.DBManager
             cat.Tables.Append(tab);
             tab = null;
             cat = null;                                   
-            oleConn.Close();
+            BaseDBManager.getInstance().CloseConnection(oleConn);
         }
 
         public static void CompactAccessDB(string connectionString, string mdwfilename)

@@ -6,3 +6,5 @@ create table DiaryStatus (DiaryDate datetime, Weather varchar(255), Emotion varc
     Wakeup datetime, Gotobed datetime);
 create table SpecialDay (DiaryDate datetime, Type varchar(255), Comment varchar(255), Health varchar(255),
     Wakeup datetime, Gotobed datetime);
+insert into SystemConfig (ConfigItem, ConfigValue, CryptFlag) values ('Title1', '01', 0), ('Title2', '02', 0),
+    ('Title3', '03', 0), ('Title4', '04', 0), ('Title5', '05', 0), ('Title6', '06', 0), ('Title7', '07', 0), ('Title8', '08', 0);

@@ -48,7 +48,7 @@ namespace Tests
             {
                 if (strSQL.Trim() != "")
                 {
-                    Assert.Equal(0, BaseDBManager.getInstance().ExceuteSQL(strSQL));
+                    Assert.NotEqual(-1, BaseDBManager.getInstance().ExceuteSQL(strSQL));
                 }
             }
             Program.Start(_objSettings);
@@ -384,7 +384,24 @@ namespace Tests
                 F<TextBox>(objForm, "txtSynchDir").Text = Path.Combine(_strDir, "missing");
                 Assert.Equal(new[] { "同步目录不存在，请重新设置！" }, Boxes(DialogResult.OK, () => Click(objForm, "btnSave_Click")));
             }
-            Assert.Empty(TB_SystemConfig.GetSystemConfig());
+            Assert.Equal(8, TB_SystemConfig.GetSystemConfig().Count);    // the shipped titles alone
+            Assert.Equal("01", Config("Title1"));
+        }
+
+        [Fact]
+        public void SettingsShowTheShippedTitlesAndSavedUnchangedKeepThem()
+        {
+            string[] arrTitle = Enumerable.Range(1, 8).Select(i => "0" + i).ToArray();
+            using (frmSystemConfigMng objForm = OpenSettings())
+            {
+                string[] arrBox = { "txtTitle11", "txtTitle12", "txtTitle13", "txtTitle21", "txtTitle23", "txtTitle31", "txtTitle32", "txtTitle33" };
+                Assert.Equal(arrTitle, arrBox.Select(s => F<TextBox>(objForm, s).Text));
+                // the default folders stand beside the program, here the test runner
+                F<TextBox>(objForm, "txtBakDir").Text = F<TextBox>(objForm, "txtSynchDir").Text = _strDir;
+                Assert.Equal(new[] { "日记参数更新成功！" }, Boxes(DialogResult.OK, () => Click(objForm, "btnSave_Click")));
+            }
+            frmMorningDiary objDiary = LogIn();
+            Assert.Equal(arrTitle, Enumerable.Range(1, 8).Select(i => F<Label>(objDiary, "lblContentTile0" + i).Text));
         }
 
         [Fact]
@@ -444,27 +461,51 @@ namespace Tests
             Assert.Equal("无人时保存", TB_DiaryContent.GetDiaryContent(_dtToday).HtmlContent1);
         }
 
+        // Presses keys on the display and runs the message loop until seen() or 10 seconds
+        private static bool KeyUntil(string strKeys, Func<bool> seen)
+        {
+            Xdotool("key " + strKeys);
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!seen() && sw.ElapsedMilliseconds < 10000)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return seen();
+        }
+
         [Fact]
         public void HideAndShowHotkeysAsWndProcHandlesThem()
         {
             frmMorningDiary objDiary = LogIn();
-            MethodInfo miWndProc = typeof(frmMorningDiary).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
-            Action<int> Press = id => miWndProc.Invoke(objDiary, new object[] { Message.Create(objDiary.Handle, 0x0312, (IntPtr)id, IntPtr.Zero) });
-            Press(100);
-            Assert.False(objDiary.Visible);
-            Press(100);
-            Assert.True(objDiary.Visible);
+            // 设置 → 日记参数设置: the keys typed into their boxes, then 保存
+            List<string> lstBox = Boxes(DialogResult.OK, () => While(() => Click(objDiary, "mnuDiaryConfigMng_Click"), f =>
+            {
+                if (!(f is frmSystemConfigMng) || f.Tag != null)
+                {
+                    return false;
+                }
+                f.Tag = "";
+                PressHotKey((frmSystemConfigMng)f, "txtHotKeyHide", Keys.Control | Keys.H);
+                PressHotKey((frmSystemConfigMng)f, "txtHotKeyHideP", Keys.Control | Keys.J);
+                PressHotKey((frmSystemConfigMng)f, "txtHotKeyShow", Keys.Control | Keys.K);
+                F<TextBox>(f, "txtBakDir").Text = F<TextBox>(f, "txtSynchDir").Text = _strDir;
+                f.BeginInvoke((Action)(() => { Click(f, "btnSave_Click"); f.Close(); }));
+                return true;
+            }));
+            Assert.Equal(new[] { "日记参数更新成功！" }, lstBox);
+            Assert.True(KeyUntil("ctrl+h", () => !objDiary.Visible));
+            Assert.True(KeyUntil("ctrl+h", () => objDiary.Visible));
 
             // hidden with the password key, shown again through the log-in form
-            Press(150);
-            Assert.False(objDiary.Visible || GlobalDefine.objLoginForm.Visible);
-            Press(100);
-            Assert.False(objDiary.Visible);
-            Press(150);
-            Assert.True(GlobalDefine.objLoginForm.Visible);
+            Assert.True(KeyUntil("ctrl+j", () => !objDiary.Visible));
+            Assert.False(GlobalDefine.objLoginForm.Visible);
+            Xdotool("key ctrl+h");
+            Assert.True(KeyUntil("ctrl+j", () => GlobalDefine.objLoginForm.Visible));
             Assert.False(objDiary.Visible);
             Assert.Same(objDiary, LogIn());
             Assert.True(objDiary.Visible);
+            Call(objDiary, "DeleteHotKey");
         }
 
         [Fact]

@@ -494,6 +494,7 @@ namespace Tests
                 return true;
             }));
             Assert.Equal(new[] { "日记参数更新成功！" }, lstBox);
+            Xdotool("mousemove --window " + Block(objDiary, 1).Handle + " 10 10");    // the keys go to the window under the pointer
             Assert.True(KeyUntil("ctrl+h", () => !objDiary.Visible));
             Assert.True(KeyUntil("ctrl+h", () => objDiary.Visible));
 
@@ -505,6 +506,7 @@ namespace Tests
             Assert.False(objDiary.Visible);
             Assert.Same(objDiary, LogIn());
             Assert.True(objDiary.Visible);
+            Assert.Equal(Keys.None, Control.ModifierKeys);    // no key of a hotkey is left held
             Call(objDiary, "DeleteHotKey");
         }
 

@@ -6,11 +6,12 @@
  * comes from the XScreenSaver extension, on the clock of Mono's Environment.TickCount
  * (CLOCK_MONOTONIC, milliseconds). RegisterHotKey grabs its key on the root window of the X display
  * (letters A-Z and digits 0-9, with Alt, Control, Shift and Windows); one thread, on a display
- * connection of its own, waits for the grabbed key presses and posts WM_HOTKEY with the hotkey's id
- * to the window that registered it, the way Mono's X11 driver posts a message: a ClientMessage of
- * type _SWF_PostMessageAtom holding { hWnd, message, wParam, lParam }. UnregisterHotKey lets the key
- * go. LockWorkStation, GetScrollPos and SetScrollPos are a plain stand-in of the Windows desktop:
- * the desktop is not locked (a line on stderr tells of the call), scroll positions are 0.
+ * connection of its own, waits for the grabbed key presses and, once the modifier keys are let go
+ * (their releases reach the focused window as usual), posts WM_HOTKEY with the hotkey's id to the
+ * window that registered it, the way Mono's X11 driver posts a message: a ClientMessage of type
+ * _SWF_PostMessageAtom holding { hWnd, message, wParam, lParam }. UnregisterHotKey lets the key go.
+ * LockWorkStation, GetScrollPos and SetScrollPos are a plain stand-in of the Windows desktop: the
+ * desktop is not locked (a line on stderr tells of the call), scroll positions are 0.
  */
 #include <stdio.h>
 #include <stdint.h>
@@ -92,13 +93,28 @@ static int HotKeyError(Display *pDisplay, XErrorEvent *pError)
 static void *HotKeyThread(void *pArg)
 {
     struct pollfd pfd = { ConnectionNumber(_pHotKeyDisplay), POLLIN, 0 };
+    struct timespec tsWait = { 0, 20000000 };
     XEvent ev;
+    Window wRoot, wChild;
+    int nRootX, nRootY, nX, nY;
+    unsigned int nMask;
     for (;;)
     {
         pthread_mutex_lock(&_mutexHotKey);
         while (XPending(_pHotKeyDisplay))
         {
             XNextEvent(_pHotKeyDisplay, &ev);
+            if (ev.type == KeyPress)
+            {
+                /* 键盘在按下热键时冻结；放开它，之后的按键照常送到有焦点的窗口。等 Ctrl 等都松开了
+                   再发消息，窗口在隐藏之前收到它们的松开，再显示时不会以为它们还按着 */
+                XUngrabKeyboard(_pHotKeyDisplay, ev.xkey.time);
+                while (XQueryPointer(_pHotKeyDisplay, DefaultRootWindow(_pHotKeyDisplay), &wRoot, &wChild,
+                    &nRootX, &nRootY, &nX, &nY, &nMask) && (nMask & (Mod1Mask | ControlMask | ShiftMask | Mod4Mask)))
+                {
+                    nanosleep(&tsWait, NULL);
+                }
+            }
             for (int i = 0; ev.type == KeyPress && i < _nHotKeyCount; i++)
             {
                 if (_arrHotKey[i].keycode == ev.xkey.keycode
@@ -131,7 +147,7 @@ static void GrabHotKey(HOTKEY *pHotKey, int bGrab)
         if (bGrab)
         {
             XGrabKey(_pHotKeyDisplay, pHotKey->keycode, pHotKey->mods | _arrLockMask[i],
-                DefaultRootWindow(_pHotKeyDisplay), False, GrabModeAsync, GrabModeAsync);
+                DefaultRootWindow(_pHotKeyDisplay), False, GrabModeAsync, GrabModeSync);
         }
         else
         {

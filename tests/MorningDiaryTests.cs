@@ -316,6 +316,9 @@ namespace Tests
             Assert.Equal("待办", Block(objDiary, 2).Text);
         }
 
+        // the eight heading boxes of the settings screen, in the order of the blocks
+        private static readonly string[] TITLE_BOXES = { "txtTitle11", "txtTitle12", "txtTitle13", "txtTitle21", "txtTitle23", "txtTitle31", "txtTitle32", "txtTitle33" };
+
         private frmSystemConfigMng OpenSettings()
         {
             frmSystemConfigMng objForm = new frmSystemConfigMng();
@@ -334,10 +337,9 @@ namespace Tests
             string strBakDir = Directory.CreateDirectory(Path.Combine(_strDir, "bak")).FullName;
             using (frmSystemConfigMng objForm = OpenSettings())
             {
-                string[] arrBox = { "txtTitle11", "txtTitle12", "txtTitle13", "txtTitle21", "txtTitle23", "txtTitle31", "txtTitle32", "txtTitle33" };
                 for (int i = 0; i < 8; i++)
                 {
-                    F<TextBox>(objForm, arrBox[i]).Text = "标题" + (i + 1);
+                    F<TextBox>(objForm, TITLE_BOXES[i]).Text = "标题" + (i + 1);
                 }
                 F<ComboBox>(objForm, "cboToDoList").SelectedIndex = 2;
                 F<ComboBox>(objForm, "cboGoal").SelectedIndex = 8;
@@ -394,8 +396,7 @@ namespace Tests
             string[] arrTitle = Enumerable.Range(1, 8).Select(i => "0" + i).ToArray();
             using (frmSystemConfigMng objForm = OpenSettings())
             {
-                string[] arrBox = { "txtTitle11", "txtTitle12", "txtTitle13", "txtTitle21", "txtTitle23", "txtTitle31", "txtTitle32", "txtTitle33" };
-                Assert.Equal(arrTitle, arrBox.Select(s => F<TextBox>(objForm, s).Text));
+                Assert.Equal(arrTitle, TITLE_BOXES.Select(s => F<TextBox>(objForm, s).Text));
                 // the default folders stand beside the program, here the test runner
                 F<TextBox>(objForm, "txtBakDir").Text = F<TextBox>(objForm, "txtSynchDir").Text = _strDir;
                 Assert.Equal(new[] { "日记参数更新成功！" }, Boxes(DialogResult.OK, () => Click(objForm, "btnSave_Click")));

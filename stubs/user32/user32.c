@@ -58,6 +58,7 @@ int GetLastInputInfo(LASTINPUTINFO *plii)
 
 #define WM_HOTKEY 0x0312
 #define MAX_HOTKEY 32
+#define HOTKEY_MODS (Mod1Mask | ControlMask | ShiftMask | Mod4Mask)
 
 typedef struct
 {
@@ -104,21 +105,21 @@ static void *HotKeyThread(void *pArg)
         while (XPending(_pHotKeyDisplay))
         {
             XNextEvent(_pHotKeyDisplay, &ev);
-            if (ev.type == KeyPress)
+            if (ev.type != KeyPress)
             {
-                /* 键盘在按下热键时冻结；放开它，之后的按键照常送到有焦点的窗口。等 Ctrl 等都松开了
-                   再发消息，窗口在隐藏之前收到它们的松开，再显示时不会以为它们还按着 */
-                XUngrabKeyboard(_pHotKeyDisplay, ev.xkey.time);
-                while (XQueryPointer(_pHotKeyDisplay, DefaultRootWindow(_pHotKeyDisplay), &wRoot, &wChild,
-                    &nRootX, &nRootY, &nX, &nY, &nMask) && (nMask & (Mod1Mask | ControlMask | ShiftMask | Mod4Mask)))
-                {
-                    nanosleep(&tsWait, NULL);
-                }
+                continue;
             }
-            for (int i = 0; ev.type == KeyPress && i < _nHotKeyCount; i++)
+            /* 键盘在按下热键时冻结；放开它，之后的按键照常送到有焦点的窗口。等 Ctrl 等都松开了
+               再发消息，窗口在隐藏之前收到它们的松开，再显示时不会以为它们还按着 */
+            XUngrabKeyboard(_pHotKeyDisplay, ev.xkey.time);
+            while (XQueryPointer(_pHotKeyDisplay, DefaultRootWindow(_pHotKeyDisplay), &wRoot, &wChild,
+                &nRootX, &nRootY, &nX, &nY, &nMask) && (nMask & HOTKEY_MODS))
             {
-                if (_arrHotKey[i].keycode == ev.xkey.keycode
-                    && _arrHotKey[i].mods == (ev.xkey.state & (Mod1Mask | ControlMask | ShiftMask | Mod4Mask)))
+                nanosleep(&tsWait, NULL);
+            }
+            for (int i = 0; i < _nHotKeyCount; i++)
+            {
+                if (_arrHotKey[i].keycode == ev.xkey.keycode && _arrHotKey[i].mods == (ev.xkey.state & HOTKEY_MODS))
                 {
                     XEvent msg = { 0 };
                     msg.xclient.type = ClientMessage;

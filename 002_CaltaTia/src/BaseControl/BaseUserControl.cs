@@ -146,8 +146,9 @@ namespace CaltaTia.BaseControl
                     if (_hasResizePercentX.ContainsKey(tempControlName))
                     {
                         double tempvalue = BasePubfun.ConvertToDouble(_hasResizePercentX[tempControlName]);
-                        int tempIntvalue = BasePubfun.ConvertToInt32(BasePubfun.ConvertToDouble(_hasLastWidth[tempControlName]) + nDX * tempvalue / 100);
-                        _hasLastWidth[tempControlName] = tempIntvalue;
+                        double tempDoublevalue = BasePubfun.ConvertToDouble(_hasLastWidth[tempControlName]) + nDX * tempvalue / 100;
+                        _hasLastWidth[tempControlName] = tempDoublevalue;
+                        int tempIntvalue = BasePubfun.ConvertToInt32(tempDoublevalue);
                         if (tempIntvalue < 0)
                         {
                             tempIntvalue = 0;
@@ -158,8 +159,9 @@ namespace CaltaTia.BaseControl
                     if (_hasResizePercentY.ContainsKey(tempControlName))
                     {
                         double tempvalue = BasePubfun.ConvertToDouble(_hasResizePercentY[tempControlName]);
-                        int tempIntvalue = BasePubfun.ConvertToInt32(BasePubfun.ConvertToDouble(_hasLastHeight[tempControlName]) + nDY * tempvalue / 100);
-                        _hasLastHeight[tempControlName] = tempIntvalue;
+                        double tempDoublevalue = BasePubfun.ConvertToDouble(_hasLastHeight[tempControlName]) + nDY * tempvalue / 100;
+                        _hasLastHeight[tempControlName] = tempDoublevalue;
+                        int tempIntvalue = BasePubfun.ConvertToInt32(tempDoublevalue);
                         if (tempIntvalue < 0)
                         {
                             tempIntvalue = 0;
@@ -171,8 +173,9 @@ namespace CaltaTia.BaseControl
                     {
                         double tempvalue = BasePubfun.ConvertToDouble(_hasMovePercentX[tempControlName]);
 
-                        int tempIntvalue = BasePubfun.ConvertToInt32(BasePubfun.ConvertToDouble(_hasLastX[tempControlName]) + nDX * tempvalue / 100);
-                        _hasLastX[tempControlName] = tempIntvalue;
+                        double tempDoublevalue = BasePubfun.ConvertToDouble(_hasLastX[tempControlName]) + nDX * tempvalue / 100;
+                        _hasLastX[tempControlName] = tempDoublevalue;
+                        int tempIntvalue = BasePubfun.ConvertToInt32(tempDoublevalue);
                         if (tempIntvalue < 0)
                         {
                             tempIntvalue = 0;
@@ -184,8 +187,9 @@ namespace CaltaTia.BaseControl
                     {
                         double tempvalue = BasePubfun.ConvertToDouble(_hasMovePercentY[tempControlName]);
 
-                        int tempIntvalue = BasePubfun.ConvertToInt32(BasePubfun.ConvertToDouble(_hasLastY[tempControlName]) + nDY * tempvalue / 100);
-                        _hasLastY[tempControlName] = tempIntvalue;
+                        double tempDoublevalue = BasePubfun.ConvertToDouble(_hasLastY[tempControlName]) + nDY * tempvalue / 100;
+                        _hasLastY[tempControlName] = tempDoublevalue;
+                        int tempIntvalue = BasePubfun.ConvertToInt32(tempDoublevalue);
                         if (tempIntvalue < 0)
                         {
                             tempIntvalue = 0;
@@ -221,10 +225,10 @@ namespace CaltaTia.BaseControl
                 {
                     Control tempControl = _lstResizeControls[i];
                     string tempControlName = tempControl.Name;
-                    _hasLastHeight.Add(tempControlName, tempControl.Height);
-                    _hasLastWidth.Add(tempControlName, tempControl.Width);
-                    _hasLastX.Add(tempControlName, tempControl.Left);
-                    _hasLastY.Add(tempControlName, tempControl.Top);
+                    _hasLastHeight[tempControlName] = tempControl.Height;
+                    _hasLastWidth[tempControlName] = tempControl.Width;
+                    _hasLastX[tempControlName] = tempControl.Left;
+                    _hasLastY[tempControlName] = tempControl.Top;
                 }
             }
         }

@@ -33,8 +33,8 @@ namespace CaltaTia.BaseForm
         /// </summary>
         private IList<Control> _lstResizeControls = new List<Control>();
         /// <summary>
-        /// Last computed width per control name, stored before clamping so that the next change
-        /// builds on it.
+        /// Last computed width per control name, stored before rounding and clamping so that the
+        /// next change builds on it.
         /// </summary>
         private Hashtable _hasLastWidth = new Hashtable();
         private Hashtable _hasLastHeight = new Hashtable();
@@ -217,11 +217,12 @@ namespace CaltaTia.BaseForm
                     {
                         double nPercent = BasePubfun.ConvertToDouble(_hasResizePercentX[strCName]);
                         // With a stored width of 200, a form 100 wider and 50 percent, the result
-                        // is 200 + 100*50/100 = 250; the value is stored before clamping, so a
-                        // width pushed below zero returns to the same value when the form grows
-                        // back.
-                        int nWidth = BasePubfun.ConvertToInt32(BasePubfun.ConvertToDouble(_hasLastWidth[strCName]) + (nX * nPercent / 100));
-                        _hasLastWidth[strCName] = nWidth;
+                        // is 200 + 100*50/100 = 250; the value is stored before rounding and
+                        // clamping, so steps of a pixel add up their fractions, and a width pushed
+                        // below zero returns to the same value when the form grows back.
+                        double dWidth = BasePubfun.ConvertToDouble(_hasLastWidth[strCName]) + (nX * nPercent / 100);
+                        _hasLastWidth[strCName] = dWidth;
+                        int nWidth = BasePubfun.ConvertToInt32(dWidth);
 
                         // A control cannot take a negative size or position, so only the value
                         // applied to the control is clamped to zero.
@@ -237,8 +238,9 @@ namespace CaltaTia.BaseForm
                     if (_hasResizePercentY.ContainsKey(strCName))
                     {
                         double nPercent = BasePubfun.ConvertToDouble(_hasResizePercentY[strCName]);
-                        int nHeight = BasePubfun.ConvertToInt32(BasePubfun.ConvertToDouble(_hasLastHeight[strCName]) + (nY * nPercent / 100));
-                        _hasLastHeight[strCName] = nHeight;
+                        double dHeight = BasePubfun.ConvertToDouble(_hasLastHeight[strCName]) + (nY * nPercent / 100);
+                        _hasLastHeight[strCName] = dHeight;
+                        int nHeight = BasePubfun.ConvertToInt32(dHeight);
                         if (nHeight < 0)
                         {
                             nHeight = 0;
@@ -253,8 +255,9 @@ namespace CaltaTia.BaseForm
                         double nPercent = BasePubfun.ConvertToDouble(_hasMovePercentX[strCName]);
                         // Moves follow the same rule on the stored left: a left of 300, a form 40
                         // narrower and 100 percent give 260.
-                        int nLeft = BasePubfun.ConvertToInt32(BasePubfun.ConvertToDouble(_hasLastX[strCName]) + (nX * nPercent / 100));
-                        _hasLastX[strCName] = nLeft;
+                        double dLeft = BasePubfun.ConvertToDouble(_hasLastX[strCName]) + (nX * nPercent / 100);
+                        _hasLastX[strCName] = dLeft;
+                        int nLeft = BasePubfun.ConvertToInt32(dLeft);
                         if (nLeft < 0)
                         {
                             nLeft = 0;
@@ -267,8 +270,9 @@ namespace CaltaTia.BaseForm
                     if (_hasMovePercentY.ContainsKey(strCName))
                     {
                         double nPercent = BasePubfun.ConvertToDouble(_hasMovePercentY[strCName]);
-                        int nTop = BasePubfun.ConvertToInt32(BasePubfun.ConvertToDouble(_hasLastY[strCName]) + (nY * nPercent / 100));
-                        _hasLastY[strCName] = nTop;
+                        double dTop = BasePubfun.ConvertToDouble(_hasLastY[strCName]) + (nY * nPercent / 100);
+                        _hasLastY[strCName] = dTop;
+                        int nTop = BasePubfun.ConvertToInt32(dTop);
                         if (nTop < 0)
                         {
                             nTop = 0;

@@ -96,12 +96,13 @@ namespace CaltaTia.BaseControl
         {
             get
             {
-                // With no columns the depth falls back to 1. Reading the property also resets
-                // ColumnHeadersHeight, e.g. depth 3 gives 17 * 3 = 51 pixels.
+                // With no columns the depth reads as 1, and the set depth is kept. Reading the
+                // property also resets ColumnHeadersHeight, e.g. depth 3 gives 17 * 3 = 51 pixels.
+                int nColumnDeep = _columnDeep;
                 if (this.Columns.Count == 0)
-                    _columnDeep = 1;                
-                this.ColumnHeadersHeight = _cellHeight * _columnDeep;
-                return _columnDeep;
+                    nColumnDeep = 1;                
+                this.ColumnHeadersHeight = _cellHeight * nColumnDeep;
+                return nColumnDeep;
             }
             set
             {
@@ -194,6 +195,10 @@ namespace CaltaTia.BaseControl
                 e.Graphics.MeasureString(node.Text, this.Font).Width / 2 - 1 ,
                 cellRect.Top + cellRect.Height / 2 -
                 e.Graphics.MeasureString(node.Text, this.Font).Height /  2);
+            objBorderPen.Dispose();
+            objFillBrush.Dispose();
+            objFRBrush.Dispose();
+            strFormat.Dispose();
 
             // Only a first child draws its parent, so a merged parent is painted once, from its
             // leftmost child's column, across the summed width of all its children. For A with
@@ -211,13 +216,14 @@ namespace CaltaTia.BaseControl
         private int GetUnitHeaderWidth(TreeNode node)
         {
             int nWidth = 0;
-            // A leaf's width is its column's width, found through the leaf's position in
-            // _columnList, and an inner node sums its children recursively. So _columnList must
-            // already be filled, which NadirColumnList does just before painting.
-            if (node.Nodes == null)
-                return Columns[GetColumnListNodeIndex(node)].Width;
-            if (node.Nodes.Count == 0)
-                return Columns[GetColumnListNodeIndex(node)].Width;
+            // A leaf's width is its column's width (0 for a hidden column), found through the
+            // leaf's position in _columnList, and an inner node sums its children recursively. So
+            // _columnList must already be filled, which NadirColumnList does just before painting.
+            if (node.Nodes == null || node.Nodes.Count == 0)
+            {
+                DataGridViewColumn objColumn = Columns[GetColumnListNodeIndex(node)];
+                return objColumn.Visible ? objColumn.Width : 0;
+            }
 
             for ( int i = 0; i <= node.Nodes.Count - 1; i++)
             {
@@ -335,8 +341,8 @@ namespace CaltaTia.BaseControl
                     base.OnCellPainting(e);
                     return;
                 }
-                // RowIndex -1 marks a column header cell. Data cells skip the base call and keep
-                // the grid's default painting.
+                // RowIndex -1 marks a column header cell. Data cells, and header cells when no
+                // tree is set, go to the base class like the cells above.
                 if (e.RowIndex == -1)
                 {
                     if (NadirColumnList != null)
@@ -346,8 +352,10 @@ namespace CaltaTia.BaseControl
                         // default header drawing.
                         PaintUnitHeader(NadirColumnList[e.ColumnIndex] as TreeNode, e, _columnDeep);
                         e.Handled = true;
+                        return;
                     }
                 }
+                base.OnCellPainting(e);
             }
             catch (Exception ex)
             {
@@ -368,8 +376,8 @@ namespace CaltaTia.BaseControl
             try
             {
                 // The grid disposes the assigned tree view, so it owns that tree once the tree is
-                // set.
-                if (this._objColumnTreeView != null)
+                // set; from the finalizer (disposing false) the tree is left to its own.
+                if (disposing && this._objColumnTreeView != null)
                 {
                     this._objColumnTreeView.Dispose();
                 }
@@ -472,12 +480,12 @@ namespace CaltaTia.BaseControl
                 return;
             if (e.Data.GetDataPresent(typeof(DataGridViewRow)))
             {
-                // Set before the row is moved, so the SelectionChanged events raised by the remove
-                // and insert skip their current-cell update; that handler clears the flag.
-                _blnRowDragged = true;
                 TheRow = (DataGridViewRow)e.Data.GetData(typeof(DataGridViewRow));
                 if (TheRow.Index != intTarget)
                 {
+                    // Set before the row is moved, so the SelectionChanged events raised by the
+                    // remove and insert skip their current-cell update; that handler clears the flag.
+                    _blnRowDragged = true;
                     // The before and after events fire only when the row really moves to a
                     // different index.
                     if (BeforeRowDragEvent != null)

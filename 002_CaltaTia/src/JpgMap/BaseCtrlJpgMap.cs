@@ -478,11 +478,18 @@ namespace CaltaTia.JpgMap
         {
             try
             {
-                //局部放大倍数
-                double nProportion = this.Width / recPartZoom.Width;
-                if (this.Height / recPartZoom.Height < nProportion)
+                //向左上拖出的区域宽高为负，换成同一区域的正宽高；只点了一下没拖出区域则不放大
+                recPartZoom = Rectangle.FromLTRB(Math.Min(recPartZoom.Left, recPartZoom.Right), Math.Min(recPartZoom.Top, recPartZoom.Bottom),
+                    Math.Max(recPartZoom.Left, recPartZoom.Right), Math.Max(recPartZoom.Top, recPartZoom.Bottom));
+                if (recPartZoom.Width == 0 || recPartZoom.Height == 0)
                 {
-                    nProportion = this.Height / recPartZoom.Height;
+                    return;
+                }
+                //局部放大倍数
+                double nProportion = (double)this.Width / recPartZoom.Width;
+                if ((double)this.Height / recPartZoom.Height < nProportion)
+                {
+                    nProportion = (double)this.Height / recPartZoom.Height;
                 }
 
                 if (!IsOutImageScale(pictureBox1.Width * nProportion, pictureBox1.Height * nProportion))
@@ -492,8 +499,8 @@ namespace CaltaTia.JpgMap
                 }
 
                 //放大中心
-                double xw = recPartZoom.Width / 2;
-                double yh =recPartZoom.Height / 2;
+                double xw = recPartZoom.Width / 2.0;
+                double yh =recPartZoom.Height / 2.0;
                 //图片中心点
                 double imgMidX = xw + recPartZoom.Left;
                 _nPercentImageMidX = imgMidX / pictureBox1.Width;
@@ -597,7 +604,7 @@ namespace CaltaTia.JpgMap
         {
             if (_hasMapPoint.ContainsKey(mp.ID))
             {
-                _hasMapPoint.Remove(mp.ID);
+                RemovePoint(mp.ID);
             }
             //
             _hasMapPoint.Add(mp.ID, mp);
@@ -690,6 +697,9 @@ namespace CaltaTia.JpgMap
             {
                 MapPoint mp = (MapPoint)_hasMapPoint[strID];
                 Controls.Remove(mp.ShowIcon);
+                mp.ShowIcon.MouseHover -= new EventHandler(ShowIcon_MouseHover);
+                mp.ShowIcon.Click -= new EventHandler(ShowIcon_Click);
+                mp.ShowIcon.MouseMove -= new MouseEventHandler(ShowIcon_MouseMove);
                 _hasMapPoint.Remove(strID);
             }
         }
@@ -732,7 +742,7 @@ namespace CaltaTia.JpgMap
             double nShowIconY = pictureBox1.Height * mp.Y + pictureBox1.Top;
 
             //大小
-            mp.ShowIcon.Width = pictureBox1.Width / 300;
+            mp.ShowIcon.Width = Math.Max(pictureBox1.Width / 300, 1);
             if (mp.ShowIcon.Width > 10)
             {
                 mp.ShowIcon.Width = 10;
@@ -779,7 +789,7 @@ namespace CaltaTia.JpgMap
                 p.ShowIcon.Visible = false;
 
                 //尺寸大小调整
-                p.ShowIcon.Width = pictureBox1.Width / 300;
+                p.ShowIcon.Width = Math.Max(pictureBox1.Width / 300, 1);
                 {
                     if (p.ShowIcon.Width > 10)
                     {

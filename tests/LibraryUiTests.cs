@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CaltaTia.BaseControl;
 using CaltaTia.BaseForm;
@@ -79,6 +80,12 @@ namespace Tests
                     Assert.Equal("hello", objForm.GetBufferDate("Note"));
                     Assert.Equal(250, objForm.txtNote.Width);
                     Assert.Equal(new Point(400, 360), objForm.btnOk.Location);
+                    // a border dragged a pixel at a time: the half pixels add up
+                    for (int i = 0; i < 10; i++)
+                    {
+                        objForm.Width += 1;
+                    }
+                    Assert.Equal(255, objForm.txtNote.Width);
                     objForm.Close();
                 }
             }
@@ -118,6 +125,11 @@ namespace Tests
                 ucTest.Size = new Size(400, 260);
                 Pump();
                 Assert.Equal(new Size(150, 80), ucTest.lstItems.Size);
+                for (int i = 0; i < 10; i++)
+                {
+                    ucTest.Width += 1;
+                }
+                Assert.Equal(155, ucTest.lstItems.Width);
                 objForm.Close();
             }
         }
@@ -163,6 +175,8 @@ namespace Tests
                 // A spans B and C in the top header row: no line between them there, but one below
                 Assert.Equal(34, dgvTest.ColumnHeadersHeight);
                 Assert.Equal("B,C,D", string.Join(",", dgvTest.NadirColumnList.Cast<TreeNode>().Select(n => n.Text)));
+                int nDataCellsPainted = 0;
+                dgvTest.CellPainting += (sender, e) => nDataCellsPainted += e.RowIndex >= 0 && e.ColumnIndex >= 0 ? 1 : 0;
                 using (Bitmap bmp = new Bitmap(dgvTest.Width, dgvTest.Height))
                 {
                     dgvTest.DrawToBitmap(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
@@ -171,6 +185,7 @@ namespace Tests
                     Assert.Equal(dgvTest.GridColor.ToArgb(), bmp.GetPixel(nLineX, rectB.Top + 25).ToArgb());
                     Assert.Equal(bmp.GetPixel(rectB.Left + 50, rectB.Top + 8), bmp.GetPixel(nLineX, rectB.Top + 8));
                 }
+                Assert.True(nDataCellsPainted > 0);
 
                 string strEvents = "";
                 dgvTest.BeforeRowDragEvent += delegate { strEvents += "before;"; };
@@ -314,6 +329,27 @@ namespace Tests
                     ctlMap.RemovePoint("p2");
                     Assert.False(ctlMap.ContainsMapPoint("p2"));
                     Assert.Equal(1, ctlMap.GetMapPointCount());
+                    // the same point added and updated again still raises one click
+                    MapPoint mpMoved = ctlMap.GetMapPoint("p1");
+                    ctlMap.AddPoint(mpMoved);
+                    ctlMap.UpdatePointInfo(mpMoved);
+                    ctlMap.ShowPoint("p1", false);
+                    strClicked = "";
+                    mpMoved.ShowIcon.PerformClick();
+                    Assert.Equal("p1", strClicked);
+                    // a new point under the same ID takes the old one's icon off the map
+                    ctlMap.AddPoint(new MapPoint("p1", 0.2, 0.2, "again"));
+                    Assert.False(ctlMap.Controls.Contains(mpMoved.ShowIcon));
+
+                    // an area of 250 x 200 dragged up-left on the 600 x 450 map zooms 2.25 times
+                    PictureBox pbMap = ctlMap.Controls.OfType<PictureBox>().Single();
+                    Action<string, int, int> Mouse = (strOn, x, y) => typeof(Control).GetMethod(strOn, BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(pbMap, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+                    ctlMap.OperateModel = BaseCtrlJpgMap.OperateType.PartZoom;
+                    Mouse("OnMouseDown", 350, 300);
+                    Mouse("OnMouseMove", 100, 100);
+                    Mouse("OnMouseUp", 100, 100);
+                    Assert.Equal(new Size(3375, 2250), pbMap.Size);
                     objForm.Close();
                 }
             }

@@ -130,6 +130,10 @@ namespace Tests
             BaseParamsManager.SetDBManagerParams(0, 2, BaseParamsManager.GetParamsInstance(0).ConnectionString, 2, "");
             BaseDBManager.Reset();
             Assert.False(AccessMDBOperate.GetTables("DataBak"));
+            // each call closes its ADODB connection again: no file is left open
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            int nOpenFiles = Directory.GetFileSystemEntries("/proc/self/fd").Length;
             Task objCreate = Task.Run(() =>
             {
                 AccessMDBOperate.CreateMDBTable("DataBak", new[] { "BakID" }, new[] { "BakID", "BakTime", "BakSQLDelete" },
@@ -140,6 +144,7 @@ namespace Tests
                 Query("select * from Habit");
             });
             Assert.True(objCreate.Wait(5000));
+            Assert.Equal(nOpenFiles, Directory.GetFileSystemEntries("/proc/self/fd").Length);
             Assert.True(AccessMDBOperate.GetTables("DataBak"));
             Assert.True(AccessMDBOperate.GetTables("AddressList"));
             Assert.False(AccessMDBOperate.GetTables("Inspiration"));
@@ -156,6 +161,12 @@ namespace Tests
             Assert.Equal(1, objDB.ExceuteSQL("insert into AddressList values ('1', 'Li', 7)"));
             Assert.Equal(-1, objDB.ExceuteSQL("insert into AddressList values ('1', 'Wang', 8)"));
             Assert.Equal(7, Query("select UpdateCount from AddressList").Rows[0][0]);
+
+            // two key fields make one primary key of both
+            AccessMDBOperate.CreateMDBTable("Pair", new[] { "A", "B" }, new[] { "A", "B" }, new[] { "Text", "Text" }, new[] { 8, 8 });
+            Assert.Equal(1, objDB.ExceuteSQL("insert into Pair values ('1', '1')"));
+            Assert.Equal(1, objDB.ExceuteSQL("insert into Pair values ('1', '2')"));
+            Assert.Equal(-1, objDB.ExceuteSQL("insert into Pair values ('1', '2')"));
 
             // JRO cannot be activated here: the failure is logged, not thrown
             AccessMDBOperate.CompactAccessDB(BaseParamsManager.GetParamsInstance().ConnectionString, Path.Combine(_strDir, "diary.mdb"));

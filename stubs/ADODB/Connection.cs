@@ -21,5 +21,10 @@ namespace ADODB
             _objConn = new OleDbConnection(ConnectionString);
             _objConn.Open();
         }
+
+        public void Close()
+        {
+            _objConn.Close();
+        }
     }
 }

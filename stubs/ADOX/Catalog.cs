@@ -1,6 +1,6 @@
 /*
  * Stand-in for ADOX (ADO Extensions for DDL, a Windows COM service): the Catalog, Tables, Table,
- * Columns, Column, Properties, Keys and enum members that AccessMDBOperate.CreateMDBTable calls.
+ * Columns, Column, Properties, Keys, Key and enum members that AccessMDBOperate.CreateMDBTable calls.
  * Tables.Append creates the table in the catalog's data file (ADODB.Connection, SQLite) as Jet
  * would: an AutoIncrement column (Properties["AutoIncrement"]) numbers its rows, adVarWChar is
  * text of at most its defined size, adInteger a whole number, adLongVarWChar long text, and the
@@ -79,7 +79,10 @@ namespace ADOX
                 lstDefine.Add("primary key ([" + string.Join("], [", lstKey) + "])");
             }
             string strSQL = "create table [" + tab.Name + "] (" + string.Join(", ", lstDefine) + ")";
-            new OleDbCommand(strSQL, _objCatalog.ActiveConnection.OleDbConnection).ExecuteNonQuery();
+            OleDbCommand objCmd = new OleDbCommand(strSQL, _objCatalog.ActiveConnection.OleDbConnection);
+            objCmd.ExecuteNonQuery();
+            // the statement is let go, so that closing the connection closes the data file
+            objCmd.SqliteCommand.Dispose();
         }
     }
 
@@ -112,6 +115,13 @@ namespace ADOX
             col.Type = enType;
             col.DefinedSize = nDefinedSize;
             Items.Add(col);
+        }
+
+        public void Append(string strName, DataTypeEnum enType, int nDefinedSize)
+        {
+            Column col = new Column();
+            col.Name = strName;
+            Append(col, enType, nDefinedSize);
         }
     }
 
@@ -155,13 +165,47 @@ namespace ADOX
         public object Value { get; set; }
     }
 
+    internal class Key
+    {
+        private Columns _objColumns = new Columns();
+
+        public string Name { get; set; }
+
+        public KeyTypeEnum Type { get; set; }
+
+        public Columns Columns
+        {
+            get { return _objColumns; }
+        }
+    }
+
+    /// <summary>
+    /// Append takes a Key, or a key's name and its one column; as in ADOX, a name already in the
+    /// collection is refused.
+    /// </summary>
     internal class Keys
     {
         internal List<string> PrimaryColumns = new List<string>();
+        private List<string> _lstName = new List<string>();
 
-        public void Append(string strName, KeyTypeEnum enType, string strColumn, string strRelatedTable, string strRelatedColumn)
+        public void Append(object Item, KeyTypeEnum enType, object Column, string strRelatedTable, string strRelatedColumn)
         {
-            PrimaryColumns.Add(strColumn);
+            Key key = Item as Key;
+            if (key == null)
+            {
+                key = new Key();
+                key.Name = (string)Item;
+                key.Columns.Append((string)Column, DataTypeEnum.adVarWChar, 0);
+            }
+            if (_lstName.Contains(key.Name))
+            {
+                throw new System.ArgumentException("Object is already in collection. Cannot append.");
+            }
+            _lstName.Add(key.Name);
+            foreach (Column col in key.Columns.Items)
+            {
+                PrimaryColumns.Add(col.Name);
+            }
         }
     }
 }

@@ -68,58 +68,72 @@ namespace CaltaTia.DBManager
             ADODB.Connection conn = new ADODB.Connection();
             conn.Open(connectionString, null, null, -1);
             OleDbConnection oleConn = (OleDbConnection)BaseDBManager.getInstance().GetConnection();            
-            cat.ActiveConnection = conn;            
-            Table tab = new Table();
-            tab.ParentCatalog = cat;
-            tab.Name = tableName;            
-            int countField=lstFieldName.Length;
-            for (int i = 0; i < countField; i++)
+            try
             {
-                if (lstFieldType[i] == Field_Type_AutoIncrement)
+                cat.ActiveConnection = conn;            
+                Table tab = new Table();
+                tab.ParentCatalog = cat;
+                tab.Name = tableName;            
+                int countField=lstFieldName.Length;
+                for (int i = 0; i < countField; i++)
                 {
-                    Column col = new Column();
-                    col.ParentCatalog = cat;
-                    col.Type = ADOX.DataTypeEnum.adInteger;
-                    col.Name = lstFieldName[i];                       
-                    col.Properties["Jet OLEDB:Allow Zero Length"].Value = false;                    
-                    col.Properties[Field_Type_AutoIncrement].Value = true;                    
-                    tab.Columns.Append(col, ADOX.DataTypeEnum.adInteger, 0);
+                    if (lstFieldType[i] == Field_Type_AutoIncrement)
+                    {
+                        Column col = new Column();
+                        col.ParentCatalog = cat;
+                        col.Type = ADOX.DataTypeEnum.adInteger;
+                        col.Name = lstFieldName[i];                       
+                        col.Properties["Jet OLEDB:Allow Zero Length"].Value = false;                    
+                        col.Properties[Field_Type_AutoIncrement].Value = true;                    
+                        tab.Columns.Append(col, ADOX.DataTypeEnum.adInteger, 0);
+                    }
+                    else if (lstFieldType[i] == Field_Type_Text)
+                    {
+                        Column col = new Column();
+                        col.ParentCatalog = cat;
+                        col.Name = lstFieldName[i];
+                        col.Properties["Jet OLEDB:Allow Zero Length"].Value = true;
+                        tab.Columns.Append(col, ADOX.DataTypeEnum.adVarWChar, lstFieldSize[i]);
+                    }
+                    else if (lstFieldType[i] == Field_Type_Int)
+                    {
+                        Column col = new Column();
+                        col.ParentCatalog = cat;
+                        col.Name = lstFieldName[i];
+                        col.Properties["Jet OLEDB:Allow Zero Length"].Value = true;
+                        tab.Columns.Append(col, ADOX.DataTypeEnum.adInteger, 0);
+                    }
+                    else if (lstFieldType[i] == Field_Type_Memo)
+                    {
+                        Column col = new Column();
+                        col.ParentCatalog = cat;
+                        col.Type = ADOX.DataTypeEnum.adLongVarWChar;
+                        col.Name = lstFieldName[i];                    
+                        col.Properties["Jet OLEDB:Allow Zero Length"].Value = true;
+                        tab.Columns.Append(col, ADOX.DataTypeEnum.adLongVarWChar, 16);
+                    }               
                 }
-                else if (lstFieldType[i] == Field_Type_Text)
+                int countKey= lstKeyField.Length;
+                Key key = new Key();
+                key.Name = "PrimaryKey";
+                key.Type = ADOX.KeyTypeEnum.adKeyPrimary;
+                for (int i = 0; i < countKey; i++)
                 {
-                    Column col = new Column();
-                    col.ParentCatalog = cat;
-                    col.Name = lstFieldName[i];
-                    col.Properties["Jet OLEDB:Allow Zero Length"].Value = true;
-                    tab.Columns.Append(col, ADOX.DataTypeEnum.adVarWChar, lstFieldSize[i]);
+                    key.Columns.Append(lstKeyField[i], ADOX.DataTypeEnum.adVarWChar, 0);
                 }
-                else if (lstFieldType[i] == Field_Type_Int)
+                if (countKey > 0)
                 {
-                    Column col = new Column();
-                    col.ParentCatalog = cat;
-                    col.Name = lstFieldName[i];
-                    col.Properties["Jet OLEDB:Allow Zero Length"].Value = true;
-                    tab.Columns.Append(col, ADOX.DataTypeEnum.adInteger, 0);
+                    tab.Keys.Append(key, ADOX.KeyTypeEnum.adKeyPrimary, Type.Missing, "", "");
                 }
-                else if (lstFieldType[i] == Field_Type_Memo)
-                {
-                    Column col = new Column();
-                    col.ParentCatalog = cat;
-                    col.Type = ADOX.DataTypeEnum.adLongVarWChar;
-                    col.Name = lstFieldName[i];                    
-                    col.Properties["Jet OLEDB:Allow Zero Length"].Value = true;
-                    tab.Columns.Append(col, ADOX.DataTypeEnum.adLongVarWChar, 16);
-                }               
+                cat.Tables.Append(tab);
+                tab = null;
+                cat = null;                                   
             }
-            int countKey= lstKeyField.Length;
-            for (int i = 0; i < countKey; i++)
+            finally
             {
-                tab.Keys.Append("PrimaryKey", ADOX.KeyTypeEnum.adKeyPrimary, lstKeyField[i], "", "");
+                conn.Close();
+                BaseDBManager.getInstance().CloseConnection(oleConn);
             }
-            cat.Tables.Append(tab);
-            tab = null;
-            cat = null;                                   
-            BaseDBManager.getInstance().CloseConnection(oleConn);
         }
 
         public static void CompactAccessDB(string connectionString, string mdwfilename)

@@ -142,6 +142,12 @@ namespace Tests
             Assert.Equal("b=2 a=0 a=1 a=3 c=4 c=5 c=6", Items(objXml));
 
             objXml.SetRecord(Item("b", "22"));
+            // a record of fewer fields keeps the other columns of the rows with its key
+            XmlRecord objNoted = Item("c", "4");
+            objNoted.SetFieldValue("Note", "n");
+            objXml.SetRecord(objNoted);
+            objXml.AddARecord(Item("c", "7"));
+            Assert.Equal("n", objXml.GetRecord("Item", "Id", "c").GetFieldValue("Note"));
             Assert.Equal("0", objXml.GetRecord("Item", "Id", "a").GetFieldValue("Val"));
             Assert.Equal("3", objXml.GetRecordAt("Item", "Id", "a", 2).GetFieldValue("Val"));
             Hashtable hasFilter = new Hashtable();
@@ -169,6 +175,12 @@ namespace Tests
             objXml.AddARecord(Item("a", "1"));
             Assert.Null(objXml.GetRecord("Item", "Id", "zz"));
             Assert.Null(objXml.GetRecordAt("Item", "Id", "a", 1));
+
+            // with no folder the file name is the whole path
+            objXml = new XmlProcessor("", _strTempDir + "/none.xml");
+            objXml.AddARecord(Item("a", "1"));
+            Assert.True(objXml.SaveXmlData());
+            Assert.Equal("a=1", Items(new XmlProcessor("", _strTempDir + "/none.xml")));
         }
 
         [Fact]

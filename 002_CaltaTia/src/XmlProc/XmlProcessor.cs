@@ -43,7 +43,7 @@ namespace CaltaTia.XmlProc
             set
             {
                 _strXmlFilePath = value;
-                if (!_strXmlFilePath.Substring(_strXmlFilePath.Length - 1, 1).Equals("\\"))
+                if (!_strXmlFilePath.Equals("") && !_strXmlFilePath.Substring(_strXmlFilePath.Length - 1, 1).Equals("\\"))
                 {
                     _strXmlFilePath += "\\";
                 }
@@ -162,9 +162,9 @@ namespace CaltaTia.XmlProc
                     XmlRecord objInsRec = lstRecord[i];
                     DataRow dr = dt.NewRow();
                     dt.Rows.Add(dr);
-                    for (int j = 0; j < n; j++)
+                    for (int j = 0; j < dt.Columns.Count; j++)
                     {
-                        String strFieldName = lstFieldName[j];
+                        String strFieldName = dt.Columns[j].ColumnName;
                         dr[strFieldName] = objInsRec.GetFieldValue(strFieldName);
                     }
                 }
@@ -236,9 +236,9 @@ namespace CaltaTia.XmlProc
                     XmlRecord objInsRec = lstRecord[i];
                     DataRow dr = dt.NewRow();
                     dt.Rows.Add(dr);
-                    for (int j = 0; j < n; j++)
+                    for (int j = 0; j < dt.Columns.Count; j++)
                     {
-                        String strFieldName = lstFieldName[j];
+                        String strFieldName = dt.Columns[j].ColumnName;
                         dr[strFieldName] = objInsRec.GetFieldValue(strFieldName);
                     }
                 }
@@ -624,7 +624,7 @@ namespace CaltaTia.XmlProc
         {
             try
             {
-                if (!Directory.Exists(_strXmlFilePath))
+                if (!_strXmlFilePath.Equals("") && !Directory.Exists(_strXmlFilePath))
                 {
                     Directory.CreateDirectory(_strXmlFilePath);
                 }

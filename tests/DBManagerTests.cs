@@ -145,6 +145,16 @@ namespace Tests
 
             db.ExceuteSQL("drop table tb_dbtrans");
             db.CloseAllConnection();
+
+            // a transaction on position 1 (an Access file) runs and ends on position 1's manager
+            Directory.CreateDirectory(_strTmpLog);
+            BaseParamsManager.SetDBManagerParams(1, 2, "Data Source=" + _strTmpLog + "pos1.mdb", 5, "");
+            objTrans = new BaseTransaction(1);
+            objTrans.BeginTransaction();
+            Assert.Equal(0, objTrans.ExceuteSQL("create table tb_pos1 (id int)"));
+            objTrans.Commit();
+            Assert.Empty(BaseDBManager.getInstance(1).ExcecuteQuerySQL("select * from tb_pos1", "t").Tables["t"].Rows);
+            BaseDBManager.getInstance(1).CloseAllConnection();
         }
 
         [Fact]

@@ -8,6 +8,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Runtime.CompilerServices;
 
 using System.Data.OleDb;
 using System.Data.OracleClient;
@@ -44,8 +45,9 @@ namespace CaltaTia.DBManager {
         /// returns position 4, while a request for a cached position creates nothing. Type 2 gives
         /// OleDBManager, 1 gives MySqlDBManager, 3 gives SqlDBManager and 4 gives OracleDBManager.
         /// Any other value logs an error and falls back to MySqlDBManager. A negative position
-        /// throws from the list index.
+        /// throws from the list index. Calls run one at a time, so each position is built once.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static BaseDBManager getInstance(int nPos) {
             BaseDBManager objDB = null;
             int nLstSize = _lstParams.Count;

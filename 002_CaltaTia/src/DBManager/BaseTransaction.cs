@@ -100,14 +100,19 @@ namespace CaltaTia.DBManager
         public virtual void Commit()
         {
             // The null check lets Commit run even when no transaction was opened; the connection
-            // is released in either case.
-            if (this._objTransaction != null)
+            // is released in either case, also when the commit throws.
+            try
             {
-                this._objTransaction.Commit();
+                if (this._objTransaction != null)
+                {
+                    this._objTransaction.Commit();
+                }
             }
-
-            // 数据库关闭连接方法
-            BaseDBManager.getInstance(this._nPos).CloseConnection(this._objConn); // 释放连接
+            finally
+            {
+                // 数据库关闭连接方法
+                BaseDBManager.getInstance(this._nPos).CloseConnection(this._objConn); // 释放连接
+            }
         }
 
         /// <summary>
@@ -116,14 +121,19 @@ namespace CaltaTia.DBManager
         public virtual void Rollback()
         {
             // As with Commit, the connection is released whether or not a transaction existed to
-            // roll back.
-            if (this._objTransaction != null)
+            // roll back, or the rollback threw.
+            try
             {
-                this._objTransaction.Rollback();
+                if (this._objTransaction != null)
+                {
+                    this._objTransaction.Rollback();
+                }
             }
-
-            // 数据库关闭连接方法
-            BaseDBManager.getInstance(this._nPos).CloseConnection(this._objConn); // 释放连接
+            finally
+            {
+                // 数据库关闭连接方法
+                BaseDBManager.getInstance(this._nPos).CloseConnection(this._objConn); // 释放连接
+            }
         }
         #endregion
     }

@@ -3,8 +3,8 @@
  * one for connections handed out and one for idle ones. GetConnection takes an idle connection,
  * creates one while under the configured size, or waits. CloseConnection puts a connection back as
  * idle, and CloseAllConnection closes everything and empties both lists. The public execute and
- * query methods borrow a connection, run the character-set command and then the SQL, and always
- * hand the connection back. Errors are logged and swallowed, so callers see -1, an empty DataSet
+ * query methods borrow a connection, open it if needed and run the SQL, and always hand the
+ * connection back. Errors are logged and swallowed, so callers see -1, an empty DataSet
  * or a null connection rather than an exception.
  */
 using System;
@@ -31,9 +31,8 @@ namespace CaltaTia.DBManager
 		{
 		}
 		/// <summary>
-		/// Opens the connection if needed and runs a set names command with the configured CharSet
-		/// before each statement. The command joins the caller's transaction, which SqlCommand
-		/// requires when one is pending on the connection. Failures are only logged, so the main
+		/// Opens the connection if needed. SQL Server has no set names command: SqlClient sends text
+		/// as Unicode, so no character-set command is sent. Failures are only logged, so the main
 		/// statement still runs.
 		/// </summary>
 		private void SetDBCharSet(SqlConnection conn, IDbTransaction objTrans)
@@ -44,13 +43,6 @@ namespace CaltaTia.DBManager
 				{
 					conn.Open();
 				}
-				string strSetSQL = "set names " + BaseParamsManager.GetParamsInstance(_nPos).CharSet;
-				SqlCommand cmd = new SqlCommand(strSetSQL, conn);
-				if (objTrans != null)
-				{
-					cmd.Transaction = (SqlTransaction)objTrans;
-				}
-				cmd.ExecuteNonQuery();
 			}
 			catch (Exception Error)
 			{

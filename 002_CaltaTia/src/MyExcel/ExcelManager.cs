@@ -151,14 +151,17 @@ namespace CaltaTia.MyExcel {
             string strsql = " SELECT * FROM [Sheet1$] "; //这里的Sheet1表示你要提取的excel表名  
 
             // Because the connection is already open, Fill leaves it open, and the Close below
-            // ends it.
+            // ends it, also when Fill throws.
             Conn.Open();
             OleDbDataAdapter myadapter = new OleDbDataAdapter(strsql, Conn);
             DataSet ds = new DataSet();
-            // The resulting DataTable is named "[Sheet1$]" with the brackets, so a lookup by name
-            // must use that exact string. GetFiledNameList avoids this by reading Tables[0].
-            myadapter.Fill(ds, "[Sheet1$]");
-            Conn.Close();
+            try {
+                // The resulting DataTable is named "[Sheet1$]" with the brackets, so a lookup by name
+                // must use that exact string. GetFiledNameList avoids this by reading Tables[0].
+                myadapter.Fill(ds, "[Sheet1$]");
+            } finally {
+                Conn.Close();
+            }
             return ds;
         }
         /// <summary>

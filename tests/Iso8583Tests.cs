@@ -94,10 +94,10 @@ namespace Tests
             objServer.Start();
             try
             {
+                // the request of btnTest_Click, filled by Demo's BuildPackage
                 Iso8583Package objRequest = new Iso8583Package("testSchema.xml");
-                objRequest.MessageType = "0200";
-                objRequest.SetString(2, "6222021234567890123");
-                objRequest.SetString(103, "6222");
+                _typDemo.GetMethod("BuildPackage", BindingFlags.NonPublic | BindingFlags.Instance, null,
+                    new[] { typeof(Iso8583Package) }, null).Invoke(_objDemo, new object[] { objRequest });
                 CaltaTia.SocketUtil.TcpClient objClient = new CaltaTia.SocketUtil.TcpClient("127.0.0.1", nPort, 5, false);
                 byte[] bytAnswer = objClient.SendAndReceive(objRequest.GetSendBuffer());
                 Assert.True(bytAnswer != null, "no answer: " + objClient.LastException);

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using CaltaTia.BasePublic;
@@ -288,6 +289,7 @@ namespace Tests
             Assert.Equal(16777216, BaseMathProc.MathPower(256, 3));
             Assert.Equal(new byte[] { 4, 3, 2, 1 }, BaseMathProc.Int64ToByteArray(0x01020304, 4));
             Assert.Equal(0x01020304, BaseMathProc.ByteArrayToInt32(new byte[] { 4, 3, 2, 1 }));
+            Assert.Equal(int.MinValue, BaseMathProc.ByteArrayToInt32(new byte[] { 0, 0, 0, 0x80 }));
             Assert.Equal(0x0100000001020304L, BaseMathProc.ByteArrayToInt64(new byte[] { 4, 3, 2, 1, 0, 0, 0, 1 }));
             Assert.Equal(new byte[] { 192, 168, 1, 2 }, BaseMathProc.ParseIP(3232235778));
             Assert.Equal(167772161, BaseMathProc.GenIPNum(new byte[] { 10, 0, 0, 1 }));
@@ -358,6 +360,17 @@ namespace Tests
                 Thread.Sleep(300);
                 Assert.Empty(CompanionIds());
                 Assert.False(objProtecter.IsRunning);
+                // a second Start protects again
+                objProtecter.Start();
+                Assert.Single(WaitForCompanion(-1));
+                objProtecter.Stop();
+                // a file that cannot be started: one error a check, not a busy loop
+                File.WriteAllText("ctbroken.exe", "");
+                objProtecter.ProtectProcName = "ctbroken";
+                objProtecter.Start();
+                Thread.Sleep(500);
+                objProtecter.Stop();
+                Assert.Single(Regex.Matches(File.ReadAllText(LogFile("ErrorLog")), "进程保护出错：System.ComponentModel.Win32Exception"));
             }
             finally
             {
@@ -424,6 +437,11 @@ namespace Tests
             Assert.Equal(DB_FTP_DIR_FILE.FILE_PATH_TYPE_DIR, objSub.FilePathType);
 
             objFtp.RemotePath = "/";
+            // a file that cannot be saved ends the download; the remote path is put back
+            Directory.CreateDirectory(_strTempDir + "/" + strDir + "/a.txt");
+            Assert.ThrowsAny<Exception>(() => objFtp.DownloadDirectory(strDir, _strTempDir + "/"));
+            Assert.Equal("/", objFtp.RemotePath);
+            Directory.Delete(_strTempDir + "/" + strDir + "/a.txt");
             Assert.True(objFtp.DownloadDirectory(strDir, _strTempDir + "/"));
             Assert.Equal("12345", File.ReadAllText(_strTempDir + "/" + strDir + "/sub/b.txt"));
             Assert.True(File.Exists(_strTempDir + "/" + strDir + "/a.txt"));
@@ -431,6 +449,7 @@ namespace Tests
             Assert.False(objFtp.DeleteDirectory(strDir));
             Assert.Contains(lstLog, strMsg => strMsg.Contains("550"));
             Assert.True(objFtp.RemoveDirectory(strDir));
+            Assert.False(objFtp.RemoveDirectory(strDir));
             Assert.DoesNotContain(strDir, objFtp.GetFileList());
         }
 

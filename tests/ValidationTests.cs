@@ -57,6 +57,9 @@ namespace Tests
             Assert.Equal(5, BasePubfun.ConvertToInt32(null, 5));
             Assert.Equal((byte)0, BasePubfun.ConvertToByte("300"));
             Assert.Equal(1234567890123L, BasePubfun.ConvertToInt64("1234567890123"));
+            // a fraction that the double validator accepts is rounded
+            Assert.Equal(2, BasePubfun.ConvertToInt32("1.6"));
+            Assert.Equal(-2L, BasePubfun.ConvertToInt64("-1.6"));
         }
     }
 }

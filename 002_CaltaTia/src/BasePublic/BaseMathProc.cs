@@ -86,7 +86,7 @@ namespace CaltaTia.BasePublic
 			int nValue = 0;
 			if(lngValue> int.MaxValue)
 			{
-				nValue= Convert.ToInt32(int.MaxValue - lngValue);
+				nValue= Convert.ToInt32(lngValue - 0x100000000L);
 			}
 			else
 			{

@@ -309,10 +309,10 @@ namespace CaltaTia.BasePublic
             }
        
             long temp;
-            temp = Convert.ToInt64(objValue);
+            temp = Convert.ToInt64(objValue is string ? decimal.Parse((string)objValue, NumberStyles.Float) : objValue);
             byte lTemp;
 
-            if (temp > byte.MaxValue)
+            if (temp > byte.MaxValue || temp < byte.MinValue)
             {
                 lTemp = defaultValue;
             }
@@ -345,12 +345,12 @@ namespace CaltaTia.BasePublic
             }
           
             long temp;
-            temp = Convert.ToInt64(objValue);
+            temp = Convert.ToInt64(objValue is string ? decimal.Parse((string)objValue, NumberStyles.Float) : objValue);
             int lTemp;
 
-            if (temp > int.MaxValue)
+            if (temp > int.MaxValue || temp < int.MinValue)
             {
-                lTemp = Convert.ToInt32(int.MaxValue-temp);
+                lTemp = defaultValue;
             }
             else
             {
@@ -380,7 +380,7 @@ namespace CaltaTia.BasePublic
             }
           
             long lTemp;
-            lTemp = Convert.ToInt64(objValue);
+            lTemp = Convert.ToInt64(objValue is string ? decimal.Parse((string)objValue, NumberStyles.Float) : objValue);
             return lTemp;
         }
 
@@ -746,7 +746,7 @@ namespace CaltaTia.BasePublic
             {
                 return 0;
             }
-            return Environment.TickCount - vLastInputInfo.dwTime;
+            return (uint)Environment.TickCount - vLastInputInfo.dwTime;
         }
 
         /// <summary>
@@ -872,7 +872,7 @@ namespace CaltaTia.BasePublic
             int nTemp = 0;
             if (lReturn > int.MaxValue)
             {
-                nTemp = Convert.ToInt32(int.MaxValue-lReturn);
+                nTemp = Convert.ToInt32(lReturn - 0x100000000L);
             }
             else
             {

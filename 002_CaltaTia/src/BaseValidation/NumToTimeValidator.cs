@@ -95,7 +95,7 @@ namespace CaltaTia.BaseValidation
 			}
 			else
 			{
-				nTimeVal = 24 * 60 - (-nTimeVal) % (24 * 60);
+				nTimeVal = (24 * 60 - (-nTimeVal) % (24 * 60)) % (24 * 60);
 			}
 			nMinute = nTimeVal % 60;
 			nHour = (nTimeVal - nMinute) / 60;

@@ -30,6 +30,7 @@ namespace CaltaTia.BaseValidation
         /// <returns>检查是否匹配</returns>
         public bool IsValid(object objValue)
         {
+            _intValidationCode = 0;
             // Null, DBNull and empty text count as empty, and the result is then whatever
             // _IsCanNull allows.
             if (objValue == null || objValue == DBNull.Value || objValue.ToString() == "")

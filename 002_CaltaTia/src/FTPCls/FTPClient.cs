@@ -262,8 +262,14 @@ namespace CaltaTia.FTPCls
                         continue;
                     }
                     RemotePath += dirName;
-                    Download(dirFile.FilePathName, strLocalFile);
-                    RemotePath = strRemoteDir;
+                    try
+                    {
+                        Download(dirFile.FilePathName, strLocalFile);
+                    }
+                    finally
+                    {
+                        RemotePath = strRemoteDir;
+                    }
                 }
                 else if (dirFile.FilePathType == 0)
                 {
@@ -273,8 +279,14 @@ namespace CaltaTia.FTPCls
                         continue;
                     }
                     RemotePath += dirName;
-                    DownloadDirectory(dirFile.FilePathName, strLocalDir);
-                    RemotePath = strRemoteDir;
+                    try
+                    {
+                        DownloadDirectory(dirFile.FilePathName, strLocalDir);
+                    }
+                    finally
+                    {
+                        RemotePath = strRemoteDir;
+                    }
                 }
             }
             RemotePath = strRemoteDir;
@@ -564,9 +576,9 @@ namespace CaltaTia.FTPCls
                     RemotePath = strRemoteDir;
                 }
             }
-            DeleteDirectory(dirName);
+            bool bState = DeleteDirectory(dirName);
             RemotePath = strRemoteDir;
-            return true;
+            return bState;
         }
 
         public long GetFileSize(string fileName)

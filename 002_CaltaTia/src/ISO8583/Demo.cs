@@ -185,13 +185,13 @@ namespace CaltaTia.ISO8583
             package.MessageType = "aaaa";
             package.SetString(2, "Text2");
             package.SetString(3, "Text3");
-            package.SetMoney(4, Convert.ToDecimal("Text4"));
+            package.SetMoney(4, 12.34M);
             package.SetString(7, "Text5");
-            package.SetNumber(11, Convert.ToInt32("Text6"));
+            package.SetNumber(11, 111);
             package.SetString(12, "Text7");
-            package.SetString(13, "Text8");
-            package.SetString(25, "Text9");
-            package.SetNumber(28, Convert.ToInt32("Text10"));
+            package.SetString(13, "0422");
+            package.SetString(25, "20");
+            package.SetNumber(28, 123);
             package.SetString(32, "Text11");
             package.SetString(33, "Text12");
             package.SetString(41, "Text131");

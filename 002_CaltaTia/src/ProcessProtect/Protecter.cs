@@ -135,6 +135,7 @@ namespace CaltaTia.ProcessProtect
             //如果自己的或者被保护的进程名称为空，则不启动；否则此处启动进程保护
             if (!MyProcessName.Equals("") && !ProtectProcName.Equals(""))
             {
+                this._blnProtectFlag = true;
                 // The thread is created with default settings, which makes it a foreground thread,
                 // so it keeps the application alive until the loop ends or Stop aborts it.
                 _objThread = new Thread((ThreadStart)MonitProtecter);
@@ -190,13 +191,13 @@ namespace CaltaTia.ProcessProtect
                             _blnProtectFlag = false;
                         }
                     }                    
-                    Thread.Sleep(this.RunIntervalTime * 1000);
                 }
                 catch (Exception ex)
                 {
-                    // Errors are logged and the loop goes on to the next check.
+                    // Errors are logged and the loop goes on to the next check after the sleep.
                     CaltaTia.Log.LogInfo.GetInstance().WriteErrorLog("进程保护出错：" + ex.ToString());
                 }
+                Thread.Sleep(this.RunIntervalTime * 1000);
             }
         }
 

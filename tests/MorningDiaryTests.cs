@@ -286,6 +286,17 @@ namespace Tests
             // a picked date shows its diary, saved when the first button left it
             dtpDate.Value = _dtToday.AddDays(-1);
             Assert.Equal("昨天", Block(objDiary, 1).Text);
+
+            // going to the date picker, or opening a day found by 检索, saves the changed diary first
+            Block(objDiary, 1).Text = "昨天改过";
+            Click(objDiary, "timer2_Tick");
+            dtpDate.Focus();
+            dtpDate.Value = _dtToday;
+            Assert.Equal("昨天改过", TB_DiaryContent.GetDiaryContent(_dtToday.AddDays(-1)).HtmlContent1);
+            Block(objDiary, 1).Text = "今天改过";
+            Click(objDiary, "timer2_Tick");
+            Call(objDiary, "_frmSearch_SelectDiaryDblClickEvent", _dtToday.AddDays(-1));
+            Assert.Equal("今天改过", TB_DiaryContent.GetDiaryContent(_dtToday).HtmlContent1);
         }
 
         [Fact]
@@ -376,6 +387,7 @@ namespace Tests
                 Assert.Equal(new[] { "待办事项和目标理想对应的日记项不能是同一个！" }, Boxes(DialogResult.OK, () => Click(objForm, "btnSave_Click")));
 
                 F<ComboBox>(objForm, "cboGoal").SelectedIndex = 0;
+                F<ComboBox>(objForm, "cboToDoList").SelectedIndex = 0;    // the blank entry of both: no block for either
                 PressHotKey(objForm, "txtHotKeyHideP", Keys.Alt | Keys.W);
                 Assert.Equal(new[] { "设置了隐藏日记窗口热键，则恢复日记窗口热键也必须设置！" }, Boxes(DialogResult.OK, () => Click(objForm, "btnSave_Click")));
 

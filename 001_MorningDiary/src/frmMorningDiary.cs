@@ -33,6 +33,7 @@ namespace MorningDiary
             
             AddResizeControlEvent += new ResizeControlHandler(frmMorningDiary_AddResizeControlEvent);
             dtpDate.ValueChanged += new EventHandler(dtpDate_ValueChanged);
+            dtpDate.Enter += new EventHandler(btnSave_Click);
 
             _frmSearch.SelectDiaryDblClickEvent += new frmSearch.SelectDiaryDblClick(_frmSearch_SelectDiaryDblClickEvent);
             this.FormClosed+=new FormClosedEventHandler(frmMorningDiary_FormClosed);
@@ -142,6 +143,7 @@ namespace MorningDiary
         #region 打开搜索结果中的日记
         void _frmSearch_SelectDiaryDblClickEvent(DateTime dtDiary)
         {
+            btnSave_Click(null, null);
             dtpDate.Value = dtDiary;
         } 
         #endregion

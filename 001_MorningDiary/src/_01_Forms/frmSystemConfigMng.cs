@@ -80,7 +80,7 @@ namespace MorningDiary._01_Forms
             {
                 this.txtHotKeyShow.Text = "";
             }
-            if (hasKeyDown && !e.KeyCode.ToString().ToUpper().Equals("MENU"))
+            if (hasKeyDown && !e.KeyCode.ToString().ToUpper().Equals("MENU") && e.KeyCode != Keys.ControlKey)
             {
                 this.txtHotKeyShow.Text += e.KeyCode.ToString();
                 this._hotKeyShow02 = e.KeyCode;
@@ -113,7 +113,7 @@ namespace MorningDiary._01_Forms
             {
                 this.txtHotKeyHideP.Text = "";
             }
-            if (hasKeyDown && !e.KeyCode.ToString().ToUpper().Equals("MENU"))
+            if (hasKeyDown && !e.KeyCode.ToString().ToUpper().Equals("MENU") && e.KeyCode != Keys.ControlKey)
             {
                 this.txtHotKeyHideP.Text += e.KeyCode.ToString();
                 this._hotKeyHideP02 = e.KeyCode;
@@ -146,7 +146,7 @@ namespace MorningDiary._01_Forms
             {
                 this.txtHotKeyHide.Text = "";
             }
-            if (hasKeyDown && !e.KeyCode.ToString().ToUpper().Equals("MENU"))
+            if (hasKeyDown && !e.KeyCode.ToString().ToUpper().Equals("MENU") && e.KeyCode != Keys.ControlKey)
             {
                 this.txtHotKeyHide.Text += e.KeyCode.ToString();
                 this._hotKeyHide02 = e.KeyCode; 
@@ -350,7 +350,7 @@ namespace MorningDiary._01_Forms
         {
             int pos1 = this.cboGoal.SelectedIndex;
             int pos2 = this.cboToDoList.SelectedIndex;
-            if (pos1 == pos2 && pos1 >= 0)
+            if (pos1 == pos2 && pos1 > 0)
             {
                 MessageBox.Show("待办事项和目标理想对应的日记项不能是同一个！", "晨间日记");
                 return;

@@ -282,6 +282,8 @@ namespace Tests
             Type(objDocs, "txtTitle", "书单");
             Type(objDocs, "txtTags", "读书");
             Click(objDocs, "btnSave");
+            // a path stored with the documents, not shown on this screen, stays through an edit
+            Assert.True(Exec("update Inspiration set Path='" + Pubfun.StringCrypt("旅行.doc", 1) + "'"));
 
             Ctl<ComboBox>(objDocs, "cboSearchType").SelectedIndex = 1;
             Type(objDocs, "txtSearch", "旅行");
@@ -298,6 +300,7 @@ namespace Tests
             Assert.False(objDocs.IsEdit);
             Assert.Equal(Ctl<HtmlEditor>(objDocs, "htxtContent").Text, Pubfun.StringDecrypt(Convert.ToString(BaseDBManager.getInstance().ExcecuteQuerySQL(
                 "select HtmlContent from Inspiration where UpdateCount=2", "T").Tables["T"].Rows[0][0]), 1));
+            Assert.Equal(2, Count("select count(*) from Inspiration where Path='" + Pubfun.StringCrypt("旅行.doc", 1) + "'"));
 
             Ctl<ComboBox>(objDocs, "cboSearchType").SelectedIndex = 0;
             Type(objDocs, "txtSearch", "");

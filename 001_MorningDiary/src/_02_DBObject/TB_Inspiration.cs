@@ -186,6 +186,7 @@ namespace MorningDiary._02_DBObject
                 findData.HtmlContent = Pubfun.StringDecrypt(Convert.ToString(drFindRow[__HtmlContent]),1);
                 findData.CreateTime = Convert.ToString(drFindRow[__CreateTime]);
                 findData.UpdateTime = Convert.ToString(drFindRow[__UpdateTime]);
+                findData.Path = Pubfun.StringDecrypt(Convert.ToString(drFindRow[__Path]),1);
                 findData.UpdateCount = BasePubfun.ConvertToInt32(drFindRow[__UpdateCount]);
                 dataList.Add(findData);
             }
@@ -224,6 +225,7 @@ namespace MorningDiary._02_DBObject
                 objFindData.HtmlContent = Pubfun.StringDecrypt(Convert.ToString(drFindRow[__HtmlContent]),1);
                 objFindData.CreateTime = Convert.ToString(drFindRow[__CreateTime]);
                 objFindData.UpdateTime = Convert.ToString(drFindRow[__UpdateTime]);
+                objFindData.Path = Pubfun.StringDecrypt(Convert.ToString(drFindRow[__Path]),1);
                 objFindData.UpdateCount = BasePubfun.ConvertToInt32(drFindRow[__UpdateCount]);
             }
             #endregion

@@ -128,6 +128,7 @@ namespace MorningDiary
                 _hasDontSynchItem.Add(Item_Synch_LastTime, "");
                 _hasDontSynchItem.Add(Item_Synch_Dir, "");
                 _hasDontSynchItem.Add(Item_Synch_StartAuto, "");
+                _hasDontSynchItem.Add(Item_Synch_CloseAuto, "");
                 _hasDontSynchItem.Add(Item_Bak_Dir, "");
                 _hasDontSynchItem.Add(Item_HotKey_Hide_01, "");
                 _hasDontSynchItem.Add(Item_HotKey_Hide_02, "");

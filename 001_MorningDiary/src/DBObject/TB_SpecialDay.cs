@@ -35,7 +35,7 @@ namespace MorningDiary.DBObject
         /// <summary>
         /// 1. Type   0-纪念日，1-公历节日，2-农历节日，3-庆典，4-特殊事件
         /// </summary>
-        private string _strType = "";
+        private string _strType = "0";
         public string Type
         {
             get { return _strType; }
@@ -83,6 +83,7 @@ namespace MorningDiary.DBObject
                 TB_SpecialDay objFindData = new TB_SpecialDay();
                 DataRow drFindRow = ds.Tables[0].Rows[i];
                 objFindData.DiaryDate = BasePubfun.ConvertToDateTime(drFindRow[__DiaryDate]);
+                objFindData.Type = Convert.ToString(drFindRow[__Type]);
                 objFindData.Comment = Convert.ToString(drFindRow[__Comment]);
                 objFindData.SearchText = objFindData.Comment;
                 hasDataList.Add(objFindData);
@@ -104,7 +105,7 @@ namespace MorningDiary.DBObject
         {
             string strInsertSql = "insert into " + TABLE_NAME + " (" + __DiaryDate + "," + __Type + "," + __Comment + ") ";
             strInsertSql += " values('" + DiaryDate.ToString("yyyy-MM-dd") + "'";
-            strInsertSql += " ,'" + 0 + "'";
+            strInsertSql += " ,'" + ProcIllegalString(Type) + "'";
             strInsertSql += " ,'" + ProcIllegalString(Comment) + "')";
             return strInsertSql;
         }

@@ -45,7 +45,11 @@ namespace MorningDiary._04_DataBak
             
             try
             {
-                CreateBakServer();
+                string sBakResult = CreateBakServer();
+                if (sBakResult.StartsWith("数据备份失败"))
+                {
+                    return "数据还原失败，" + sBakResult;
+                }
 
                 OpenFileDialog openFileDialogExp = new OpenFileDialog();
                 openFileDialogExp.Filter = "备份文件(*.mdbak)|*.mdbak";
@@ -56,6 +60,10 @@ namespace MorningDiary._04_DataBak
                     sFileFullPath = openFileDialogExp.FileName;
                     CaltaTia.DBManager.BaseDBManager.getInstance().CloseAllConnection();
                     File.Copy(sFileFullPath, GlobalDefine.g_strDBFile, true);
+                }
+                else
+                {
+                    return "数据还原已取消！";
                 }
             }
             catch (Exception ex)

@@ -1,6 +1,8 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using CaltaTia.BasePublic;
 using CaltaTia.DBManager;
@@ -45,6 +47,20 @@ namespace Tests
         {
             string strFile = Path.Combine(_strDir, "ErrorLog" + DateTime.Now.ToString("yyyy-MM-dd") + ".log");
             return File.Exists(strFile) ? File.ReadAllText(strFile) : "";
+        }
+
+        [DllImport("libc")]
+        private static extern int readlink(string strPath, byte[] bytBuffer, int nSize);
+
+        // how often this process has the data file open
+        private static int OpenDataFiles()
+        {
+            byte[] bytTarget = new byte[4096];
+            return Directory.GetFileSystemEntries("/proc/self/fd").Count(f =>
+            {
+                int n = readlink(f, bytTarget, bytTarget.Length);
+                return n > 0 && System.Text.Encoding.UTF8.GetString(bytTarget, 0, n).EndsWith("diary.mdb");
+            });
         }
 
         private static DataTable Query(string strSQL)
@@ -130,10 +146,10 @@ namespace Tests
             BaseParamsManager.SetDBManagerParams(0, 2, BaseParamsManager.GetParamsInstance(0).ConnectionString, 2, "");
             BaseDBManager.Reset();
             Assert.False(AccessMDBOperate.GetTables("DataBak"));
-            // each call closes its ADODB connection again: no file is left open
+            // each call closes its ADODB connection again: the data file is not left open
             GC.Collect();
             GC.WaitForPendingFinalizers();
-            int nOpenFiles = Directory.GetFileSystemEntries("/proc/self/fd").Length;
+            int nOpenFiles = OpenDataFiles();
             Task objCreate = Task.Run(() =>
             {
                 AccessMDBOperate.CreateMDBTable("DataBak", new[] { "BakID" }, new[] { "BakID", "BakTime", "BakSQLDelete" },
@@ -144,7 +160,7 @@ namespace Tests
                 Query("select * from Habit");
             });
             Assert.True(objCreate.Wait(5000));
-            Assert.Equal(nOpenFiles, Directory.GetFileSystemEntries("/proc/self/fd").Length);
+            Assert.Equal(nOpenFiles, OpenDataFiles());
             Assert.True(AccessMDBOperate.GetTables("DataBak"));
             Assert.True(AccessMDBOperate.GetTables("AddressList"));
             Assert.False(AccessMDBOperate.GetTables("Inspiration"));

@@ -26,6 +26,7 @@ namespace CaltaTia.BaseValidation
 		}
 		public bool IsValid(object objValue)
 		{
+			_intValidationCode = 0;
 			// Only null counts as empty; an empty string goes on to the pattern and fails it.
 			if (objValue == null)
 			{

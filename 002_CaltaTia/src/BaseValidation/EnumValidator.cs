@@ -20,6 +20,7 @@ namespace CaltaTia.BaseValidation
 
 		public bool IsValid(object objValue)
 		{
+			_intValidationCode = 0;
 			if (objValue == null || objValue == DBNull.Value || objValue.ToString() == "")
 			{
 				if (_IsCanNull)

@@ -30,6 +30,7 @@ namespace CaltaTia.BaseValidation
 
         public bool IsValid(Object objValue)
         {
+            _intValidationCode = 0;
             if(objValue==null)
             {
                 if(this._IsCanNull)

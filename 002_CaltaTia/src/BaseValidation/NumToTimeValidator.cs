@@ -28,6 +28,7 @@ namespace CaltaTia.BaseValidation
 		}
 		public bool IsValid(object objValue)
 		{
+			_intValidationCode = 0;
 			// Cleared first so that a failed or empty check never leaves an earlier result for
 			// GetValidatedValue.
 			_objValidatedValue = null;

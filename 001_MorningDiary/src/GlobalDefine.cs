@@ -35,7 +35,7 @@ namespace MorningDiary
         public static frmMorningDiary objDiaryForm;
         public static frmLogin objLoginForm;
         public static frmAddressList objAddressListForm;
-        public static frmHelp objDelpForm;
+        public static frmHelp objHelpForm;
         public static frmMyHabits objHabitForm;
         public static frmMyDocuments objMyDocumentsForm;
     }

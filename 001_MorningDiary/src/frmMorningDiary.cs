@@ -90,10 +90,10 @@ namespace MorningDiary
                     GlobalDefine.objAddressListForm.Visible = false;
                 }
 
-                if (GlobalDefine.objDelpForm != null && !GlobalDefine.objDelpForm.IsDisposed && GlobalDefine.objDelpForm.Visible)
+                if (GlobalDefine.objHelpForm != null && !GlobalDefine.objHelpForm.IsDisposed && GlobalDefine.objHelpForm.Visible)
                 {
-                    _lstShowForm.Add(GlobalDefine.objDelpForm);
-                    GlobalDefine.objDelpForm.Visible = false;
+                    _lstShowForm.Add(GlobalDefine.objHelpForm);
+                    GlobalDefine.objHelpForm.Visible = false;
                 }
 
                 if (GlobalDefine.objHabitForm != null && !GlobalDefine.objHabitForm.IsDisposed && GlobalDefine.objHabitForm.Visible)
@@ -925,13 +925,13 @@ namespace MorningDiary
 
         private void mnuHelpWeb_Click(object sender, EventArgs e)
         {
-            if (GlobalDefine.objDelpForm == null)
+            if (GlobalDefine.objHelpForm == null)
             {
-                GlobalDefine.objDelpForm = new frmHelp();
+                GlobalDefine.objHelpForm = new frmHelp();
             }
-            GlobalDefine.objDelpForm.LoadHelpWeb();
-            GlobalDefine.objDelpForm.BringToFront();
-            GlobalDefine.objDelpForm.Show();
+            GlobalDefine.objHelpForm.LoadHelpWeb();
+            GlobalDefine.objHelpForm.BringToFront();
+            GlobalDefine.objHelpForm.Show();
         }
 
         private void mnuAddressList_Click(object sender, EventArgs e)

@@ -150,7 +150,7 @@ namespace MorningDiary.DBObject
             {
                 DataRow objRow = objSet.Tables[0].Rows[0];
                 int nDiaryCount;
-                nDiaryCount = BasePubfun.ConvertToInt32(objRow["DiaryCount"], new int[1]);
+                nDiaryCount = BasePubfun.ConvertToInt32(objRow["DiaryCount"]);
                 if (nDiaryCount > 0) 
                     bExist = true;
             }
@@ -177,7 +177,7 @@ namespace MorningDiary.DBObject
             {
                 DataRow objRow = objSet.Tables[0].Rows[0];
                 objDiaryContent.DiaryDate = BasePubfun.ConvertToDateTime(objRow[__DiaryDate]);
-                objDiaryContent.CryptFlag = BasePubfun.ConvertToInt32(objRow[__CryptFlag], new int[1]);
+                objDiaryContent.CryptFlag = BasePubfun.ConvertToInt32(objRow[__CryptFlag]);
                 objDiaryContent.HtmlContent1 = Convert.ToString(objRow[__Content1]);
                 objDiaryContent.HtmlContent2 = Convert.ToString(objRow[__Content2]);
                 objDiaryContent.HtmlContent3 = Convert.ToString(objRow[__Content3]);
@@ -333,7 +333,7 @@ namespace MorningDiary.DBObject
                 TB_DiaryContent objDiaryContent = new TB_DiaryContent();
                 DataRow objRow = objSet.Tables[0].Rows[i];
                 objDiaryContent.DiaryDate = BasePubfun.ConvertToDateTime(objRow[__DiaryDate]);
-                objDiaryContent.CryptFlag = BasePubfun.ConvertToInt32(objRow[__CryptFlag], new int[1]);
+                objDiaryContent.CryptFlag = BasePubfun.ConvertToInt32(objRow[__CryptFlag]);
                 objDiaryContent.HtmlContent1 = Convert.ToString(objRow[__Content1]);
                 objDiaryContent.HtmlContent2 = Convert.ToString(objRow[__Content2]);
                 objDiaryContent.HtmlContent3 = Convert.ToString(objRow[__Content3]);

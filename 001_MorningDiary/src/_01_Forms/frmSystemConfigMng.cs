@@ -185,11 +185,11 @@ namespace MorningDiary._01_Forms
             }
             if (GlobalDefine.g_hasSystemConfig.ContainsKey("Item_ToDolist_Pos"))
             {
-                this.cboToDoList.SelectedIndex = BasePubfun.ConvertToInt32(GlobalDefine.g_hasSystemConfig["Item_ToDolist_Pos"], new int[1]);
+                this.cboToDoList.SelectedIndex = BasePubfun.ConvertToInt32(GlobalDefine.g_hasSystemConfig["Item_ToDolist_Pos"]);
             }
             if (GlobalDefine.g_hasSystemConfig.ContainsKey("Item_Goal_Pos"))
             {
-                this.cboGoal.SelectedIndex = BasePubfun.ConvertToInt32(GlobalDefine.g_hasSystemConfig["Item_Goal_Pos"], new int[1]);
+                this.cboGoal.SelectedIndex = BasePubfun.ConvertToInt32(GlobalDefine.g_hasSystemConfig["Item_Goal_Pos"]);
             }
 
             if (GlobalDefine.g_hasSystemConfig.ContainsKey("Item_HotKey_Hide_01"))
@@ -281,7 +281,7 @@ namespace MorningDiary._01_Forms
             
             if (GlobalDefine.g_hasSystemConfig.ContainsKey("Item_Synch_StartAuto"))
             {
-                int startauto = BasePubfun.ConvertToInt32(GlobalDefine.g_hasSystemConfig["Item_Synch_StartAuto"], new int[0]);
+                int startauto = BasePubfun.ConvertToInt32(GlobalDefine.g_hasSystemConfig["Item_Synch_StartAuto"]);
                 if (startauto == 1)
                 {
                     this.chkStartAutoSynch.Checked = true;
@@ -297,7 +297,7 @@ namespace MorningDiary._01_Forms
 
             if (GlobalDefine.g_hasSystemConfig.ContainsKey("Item_Synch_CloseAuto"))
             {
-                int closeauto = BasePubfun.ConvertToInt32(GlobalDefine.g_hasSystemConfig["Item_Synch_CloseAuto"], new int[0]);
+                int closeauto = BasePubfun.ConvertToInt32(GlobalDefine.g_hasSystemConfig["Item_Synch_CloseAuto"]);
                 if (closeauto == 1)
                 {
                     this.chkCloseAutoSynch.Checked = true;

@@ -197,7 +197,7 @@ namespace MorningDiary._01_Forms
                 this.txtHotKeyHide.Text = Convert.ToString(GlobalDefine.g_hasSystemConfig["Item_HotKey_Hide_01"]).Trim();
                 if (!this.txtHotKeyHide.Text.Equals("") && !this.txtHotKeyHide.Text.ToUpper().Equals("NONE"))
                 {
-                    this._hotKeyHide01 = (HotKey.KeyModifiers)HotKey.ConvertStrToKeyModifiers(this.txtHotKeyHide.Text);
+                    this._hotKeyHide01 = HotKey.ConvertStrToKeyModifiers(this.txtHotKeyHide.Text);
                  }
                 else
                 {
@@ -223,7 +223,7 @@ namespace MorningDiary._01_Forms
                 this.txtHotKeyHideP.Text = Convert.ToString(GlobalDefine.g_hasSystemConfig["Item_HotKey_HideP_01"]).Trim();
                 if (!this.txtHotKeyHideP.Text.Equals("") && !this.txtHotKeyHideP.Text.ToUpper().Equals("NONE"))
                 {
-                    this._hotKeyHideP01 = (HotKey.KeyModifiers)HotKey.ConvertStrToKeyModifiers(this.txtHotKeyHideP.Text);
+                    this._hotKeyHideP01 = HotKey.ConvertStrToKeyModifiers(this.txtHotKeyHideP.Text);
                 }
                 else
                 {
@@ -249,7 +249,7 @@ namespace MorningDiary._01_Forms
                 this.txtHotKeyShow.Text = Convert.ToString(GlobalDefine.g_hasSystemConfig["Item_HotKey_Show_01"]).Trim();
                 if (!this.txtHotKeyShow.Text.Equals("") && !this.txtHotKeyShow.Text.ToUpper().Equals("NONE"))
                 {
-                    this._hotKeyShow01 = (HotKey.KeyModifiers)HotKey.ConvertStrToKeyModifiers(this.txtHotKeyShow.Text);
+                    this._hotKeyShow01 = HotKey.ConvertStrToKeyModifiers(this.txtHotKeyShow.Text);
                 }
                 else
                 {

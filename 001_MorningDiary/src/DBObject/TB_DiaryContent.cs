@@ -238,25 +238,25 @@ namespace MorningDiary.DBObject
 
         public string GetDeleteSQL()
         {
-            string strMessage;
-            strMessage = "delete from DiaryContent where Format(DiaryDate, \"yyyy-mm-dd\") ='" + DiaryDate.ToString("yyyy-MM-dd") + "'";
-            return strMessage;
+            string strSQL;
+            strSQL = "delete from DiaryContent where Format(DiaryDate, \"yyyy-mm-dd\") ='" + DiaryDate.ToString("yyyy-MM-dd") + "'";
+            return strSQL;
 
         }
         public string GetInsertSQL()
         {
-            string strMessage;
-            strMessage = "insert into DiaryContent (DiaryDate,CryptFlag,Content1,Content2,Content3,Content4,Content5,Content6,Content7,Content8) ";
-            strMessage += " values('" + DiaryDate.ToString("yyyy-MM-dd") + "'," + "1";
-            strMessage += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent1.Replace("\r\n", ""), 1)) + "'";
-            strMessage += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent2.Replace("\r\n", ""), 1)) + "'";
-            strMessage += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent3.Replace("\r\n", ""), 1)) + "'";
-            strMessage += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent4.Replace("\r\n", ""), 1)) + "'";
-            strMessage += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent5.Replace("\r\n", ""), 1)) + "'";
-            strMessage += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent6.Replace("\r\n", ""), 1)) + "'";
-            strMessage += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent7.Replace("\r\n", ""), 1)) + "'";
-            strMessage += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent8.Replace("\r\n", ""), 1)) + "')";
-            return strMessage;
+            string strSQL;
+            strSQL = "insert into DiaryContent (DiaryDate,CryptFlag,Content1,Content2,Content3,Content4,Content5,Content6,Content7,Content8) ";
+            strSQL += " values('" + DiaryDate.ToString("yyyy-MM-dd") + "'," + "1";
+            strSQL += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent1.Replace("\r\n", ""), 1)) + "'";
+            strSQL += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent2.Replace("\r\n", ""), 1)) + "'";
+            strSQL += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent3.Replace("\r\n", ""), 1)) + "'";
+            strSQL += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent4.Replace("\r\n", ""), 1)) + "'";
+            strSQL += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent5.Replace("\r\n", ""), 1)) + "'";
+            strSQL += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent6.Replace("\r\n", ""), 1)) + "'";
+            strSQL += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent7.Replace("\r\n", ""), 1)) + "'";
+            strSQL += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent8.Replace("\r\n", ""), 1)) + "')";
+            return strSQL;
 
         }
 
@@ -266,10 +266,10 @@ namespace MorningDiary.DBObject
             if( !CheckIsUpdated(objTrans) )
                  return true;
 
-            string strUpdate;
-            strUpdate = GetDeleteSQL();
+            string strDelete;
+            strDelete = GetDeleteSQL();
             string strInsert="";
-            if (objTrans.ExceuteSQL(strUpdate)<0)
+            if (objTrans.ExceuteSQL(strDelete)<0)
             {
                 objTrans.Rollback();
                 MessageBox.Show("数据库连接失败[Delete DiaryContent]!");
@@ -287,7 +287,7 @@ namespace MorningDiary.DBObject
                 }
             }
         
-            TB_DataSynch.AddDataSynchRec(objTrans,strUpdate, strInsert);
+            TB_DataSynch.AddDataSynchRec(objTrans,strDelete, strInsert);
 
             return true;
         }

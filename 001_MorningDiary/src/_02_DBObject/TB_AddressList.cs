@@ -313,11 +313,11 @@ namespace MorningDiary._02_DBObject
             int nRecCount = listData.Count;
             for (int nIndex = 0; nIndex < nRecCount; nIndex++)
             {
-                TB_AddressList objSex = listData[nIndex];
+                TB_AddressList objAddress = listData[nIndex];
 
                 // Because each pair deletes by ListID before inserting, replaying it through
                 // TB_DataBak.ExceuteBakSQL restores the contact without duplicating it.
-                bool isAddOK = TB_DataBak.AddDataBakRec(objSex.GetDeleteSQL(), objSex.GetInsertSQL());
+                bool isAddOK = TB_DataBak.AddDataBakRec(objAddress.GetDeleteSQL(), objAddress.GetInsertSQL());
                 if (!isAddOK)
                     return false;
             }

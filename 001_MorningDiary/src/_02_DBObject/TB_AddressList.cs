@@ -278,8 +278,7 @@ namespace MorningDiary._02_DBObject
 
         private static bool CheckTableExist()
         {
-            bool isExist = AccessMDBOperate.GetTables(TABLE_NAME);
-            return isExist;
+            return AccessMDBOperate.GetTables(TABLE_NAME);
         }
         /// <summary>
         /// Creates the table with ListID as a Text key and all six columns as Text; the arrays are

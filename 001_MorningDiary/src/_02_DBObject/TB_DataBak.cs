@@ -148,8 +148,7 @@ namespace MorningDiary._02_DBObject
 
         private static bool CheckTableExist()
         {
-            bool isExist = AccessMDBOperate.GetTables(TABLE_NAME);
-            return isExist;
+            return AccessMDBOperate.GetTables(TABLE_NAME);
         }
         /// <summary>
         /// Returns true at once if the table exists; otherwise creates it with BakID as an

@@ -146,8 +146,7 @@ namespace MorningDiary._02_DBObject
 
         private static bool CheckTableExist()
         {
-            bool isExist = AccessMDBOperate.GetTables(TABLE_NAME);
-            return isExist;
+            return AccessMDBOperate.GetTables(TABLE_NAME);
         }
         public static bool CreateTable()
         {

@@ -335,8 +335,7 @@ namespace MorningDiary._02_DBObject
         /// <returns></returns>
         private static bool CheckTableExist()
         {
-            bool bFind = AccessMDBOperate.GetTables(TABLE_NAME);
-            return bFind;
+            return AccessMDBOperate.GetTables(TABLE_NAME);
         }
 
         /// <summary>

@@ -238,9 +238,7 @@ namespace MorningDiary.DBObject
 
         public string GetDeleteSQL()
         {
-            string strSQL;
-            strSQL = "delete from DiaryContent where Format(DiaryDate, \"yyyy-mm-dd\") ='" + DiaryDate.ToString("yyyy-MM-dd") + "'";
-            return strSQL;
+            return "delete from DiaryContent where Format(DiaryDate, \"yyyy-mm-dd\") ='" + DiaryDate.ToString("yyyy-MM-dd") + "'";
 
         }
         public string GetInsertSQL()

@@ -98,10 +98,8 @@ namespace MorningDiary.DBObject
 
         public string GetDeleteSQL()
         {
-            string strSQL = "delete from " + TABLE_NAME
+            return "delete from " + TABLE_NAME
                 + " where Format(" + __DiaryDate + ", \"yyyy-mm-dd\") ='" + DiaryDate.ToString("yyyy-MM-dd") + "'";
-
-            return strSQL;
         }
 
         public string GetInsertSQL()

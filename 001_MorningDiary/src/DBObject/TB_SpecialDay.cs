@@ -95,10 +95,9 @@ namespace MorningDiary.DBObject
         #region 插入或者更新
         public string GetDeleteSQL()
         {
-            string strDeleteSql = "delete from " + TABLE_NAME
+            return "delete from " + TABLE_NAME
                                 + " where Format(DiaryDate, \"yyyy-mm-dd\") ='"
                                 + DiaryDate.ToString("yyyy-MM-dd") + "' and Comment='" + ProcIllegalString(Comment) + "'";
-            return strDeleteSql;
         }
 
         public string GetInsertSQL()

@@ -202,12 +202,10 @@ namespace MorningDiary._02_DBObject
         /// </summary>
         public string GetInsertSQL()
         {
-            string strInsertSQL = "insert into " + TABLE_NAME + " (" + __ListID + "," + __Name + "," + __Identity + "," + __Phone + "," + __Address + "," + __Remark + ") values('"
+            return "insert into " + TABLE_NAME + " (" + __ListID + "," + __Name + "," + __Identity + "," + __Phone + "," + __Address + "," + __Remark + ") values('"
                 + ProcIllegalString(ListID) + "','" + ProcIllegalString(Pubfun.StringCrypt(Name, 1)) + "','" + ProcIllegalString(Pubfun.StringCrypt(Identity, 1))
                 + "','" + ProcIllegalString(Pubfun.StringCrypt(Phone, 1)) + "','" + ProcIllegalString(Pubfun.StringCrypt(Address, 1))
                 + "','" + ProcIllegalString(Pubfun.StringCrypt(Remark, 1))+"')";
-
-            return strInsertSQL;
         }
         /// <summary>
         /// Replaces any ListID with the current time as a 17-digit yyyyMMddHHmmssfff string before
@@ -256,9 +254,7 @@ namespace MorningDiary._02_DBObject
         /// </summary>
         public string GetDeleteSQL()
         {
-            string strDeleteSQL = "delete from " + TABLE_NAME + " where " + __ListID + "='" + ProcIllegalString(ListID ?? "") + "'";
-
-            return strDeleteSQL;
+            return "delete from " + TABLE_NAME + " where " + __ListID + "='" + ProcIllegalString(ListID ?? "") + "'";
         }
         public override bool Delete()
         {

@@ -239,7 +239,7 @@ namespace MorningDiary._02_DBObject
         /// <returns></returns>
         public string GetInsertSQL()
         {
-            string strInsertSql =
+            return
                 "insert into " + TABLE_NAME + " ("
                                 + __InspirationID + ","
                                 + __Title + ","
@@ -259,7 +259,6 @@ namespace MorningDiary._02_DBObject
                                 + ProcIllegalString(Pubfun.StringCrypt(Path,1)) + "', "
                                 + UpdateCount
                                 + ")";
-            return strInsertSql;
         }
 
         /// <summary>
@@ -308,9 +307,8 @@ namespace MorningDiary._02_DBObject
         /// <returns></returns>
         public string GetDeleteSQL()
         {
-            string strDeleteSql = "delete from " + TABLE_NAME + " where " + __InspirationID + "='"
+            return "delete from " + TABLE_NAME + " where " + __InspirationID + "='"
                                 + this.InspirationID + "'";
-            return strDeleteSql;
         }
 
         /// <summary>

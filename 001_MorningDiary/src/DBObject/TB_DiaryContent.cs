@@ -150,7 +150,7 @@ namespace MorningDiary.DBObject
             {
                 DataRow objRow = objSet.Tables[0].Rows[0];
                 int nDiaryCount;
-                nDiaryCount = BasePubfun.ConvertToInt32(objRow["DiaryCount"], new int[1]);
+                nDiaryCount = BasePubfun.ConvertToInt32(objRow["DiaryCount"]);
                 if (nDiaryCount > 0) 
                     bExist = true;
             }
@@ -177,7 +177,7 @@ namespace MorningDiary.DBObject
             {
                 DataRow objRow = objSet.Tables[0].Rows[0];
                 objDiaryContent.DiaryDate = BasePubfun.ConvertToDateTime(objRow[__DiaryDate]);
-                objDiaryContent.CryptFlag = BasePubfun.ConvertToInt32(objRow[__CryptFlag], new int[1]);
+                objDiaryContent.CryptFlag = BasePubfun.ConvertToInt32(objRow[__CryptFlag]);
                 objDiaryContent.HtmlContent1 = Convert.ToString(objRow[__Content1]);
                 objDiaryContent.HtmlContent2 = Convert.ToString(objRow[__Content2]);
                 objDiaryContent.HtmlContent3 = Convert.ToString(objRow[__Content3]);
@@ -238,25 +238,23 @@ namespace MorningDiary.DBObject
 
         public string GetDeleteSQL()
         {
-            string strMessage;
-            strMessage = "delete from DiaryContent where Format(DiaryDate, \"yyyy-mm-dd\") ='" + DiaryDate.ToString("yyyy-MM-dd") + "'";
-            return strMessage;
+            return "delete from DiaryContent where Format(DiaryDate, \"yyyy-mm-dd\") ='" + DiaryDate.ToString("yyyy-MM-dd") + "'";
 
         }
         public string GetInsertSQL()
         {
-            string strMessage;
-            strMessage = "insert into DiaryContent (DiaryDate,CryptFlag,Content1,Content2,Content3,Content4,Content5,Content6,Content7,Content8) ";
-            strMessage += " values('" + DiaryDate.ToString("yyyy-MM-dd") + "'," + "1";
-            strMessage += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent1.Replace("\r\n", ""), 1)) + "'";
-            strMessage += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent2.Replace("\r\n", ""), 1)) + "'";
-            strMessage += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent3.Replace("\r\n", ""), 1)) + "'";
-            strMessage += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent4.Replace("\r\n", ""), 1)) + "'";
-            strMessage += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent5.Replace("\r\n", ""), 1)) + "'";
-            strMessage += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent6.Replace("\r\n", ""), 1)) + "'";
-            strMessage += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent7.Replace("\r\n", ""), 1)) + "'";
-            strMessage += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent8.Replace("\r\n", ""), 1)) + "')";
-            return strMessage;
+            string strSQL;
+            strSQL = "insert into DiaryContent (DiaryDate,CryptFlag,Content1,Content2,Content3,Content4,Content5,Content6,Content7,Content8) ";
+            strSQL += " values('" + DiaryDate.ToString("yyyy-MM-dd") + "'," + "1";
+            strSQL += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent1.Replace("\r\n", ""), 1)) + "'";
+            strSQL += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent2.Replace("\r\n", ""), 1)) + "'";
+            strSQL += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent3.Replace("\r\n", ""), 1)) + "'";
+            strSQL += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent4.Replace("\r\n", ""), 1)) + "'";
+            strSQL += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent5.Replace("\r\n", ""), 1)) + "'";
+            strSQL += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent6.Replace("\r\n", ""), 1)) + "'";
+            strSQL += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent7.Replace("\r\n", ""), 1)) + "'";
+            strSQL += " ,'" + ProcIllegalString(Pubfun.StringCrypt(HtmlContent8.Replace("\r\n", ""), 1)) + "')";
+            return strSQL;
 
         }
 
@@ -266,10 +264,10 @@ namespace MorningDiary.DBObject
             if( !CheckIsUpdated(objTrans) )
                  return true;
 
-            string strUpdate;
-            strUpdate = GetDeleteSQL();
+            string strDelete;
+            strDelete = GetDeleteSQL();
             string strInsert="";
-            if (objTrans.ExceuteSQL(strUpdate)<0)
+            if (objTrans.ExceuteSQL(strDelete)<0)
             {
                 objTrans.Rollback();
                 MessageBox.Show("数据库连接失败[Delete DiaryContent]!");
@@ -287,7 +285,7 @@ namespace MorningDiary.DBObject
                 }
             }
         
-            TB_DataSynch.AddDataSynchRec(objTrans,strUpdate, strInsert);
+            TB_DataSynch.AddDataSynchRec(objTrans,strDelete, strInsert);
 
             return true;
         }
@@ -333,7 +331,7 @@ namespace MorningDiary.DBObject
                 TB_DiaryContent objDiaryContent = new TB_DiaryContent();
                 DataRow objRow = objSet.Tables[0].Rows[i];
                 objDiaryContent.DiaryDate = BasePubfun.ConvertToDateTime(objRow[__DiaryDate]);
-                objDiaryContent.CryptFlag = BasePubfun.ConvertToInt32(objRow[__CryptFlag], new int[1]);
+                objDiaryContent.CryptFlag = BasePubfun.ConvertToInt32(objRow[__CryptFlag]);
                 objDiaryContent.HtmlContent1 = Convert.ToString(objRow[__Content1]);
                 objDiaryContent.HtmlContent2 = Convert.ToString(objRow[__Content2]);
                 objDiaryContent.HtmlContent3 = Convert.ToString(objRow[__Content3]);

@@ -185,11 +185,11 @@ namespace MorningDiary._01_Forms
             }
             if (GlobalDefine.g_hasSystemConfig.ContainsKey("Item_ToDolist_Pos"))
             {
-                this.cboToDoList.SelectedIndex = BasePubfun.ConvertToInt32(GlobalDefine.g_hasSystemConfig["Item_ToDolist_Pos"], new int[1]);
+                this.cboToDoList.SelectedIndex = BasePubfun.ConvertToInt32(GlobalDefine.g_hasSystemConfig["Item_ToDolist_Pos"]);
             }
             if (GlobalDefine.g_hasSystemConfig.ContainsKey("Item_Goal_Pos"))
             {
-                this.cboGoal.SelectedIndex = BasePubfun.ConvertToInt32(GlobalDefine.g_hasSystemConfig["Item_Goal_Pos"], new int[1]);
+                this.cboGoal.SelectedIndex = BasePubfun.ConvertToInt32(GlobalDefine.g_hasSystemConfig["Item_Goal_Pos"]);
             }
 
             if (GlobalDefine.g_hasSystemConfig.ContainsKey("Item_HotKey_Hide_01"))
@@ -197,7 +197,7 @@ namespace MorningDiary._01_Forms
                 this.txtHotKeyHide.Text = Convert.ToString(GlobalDefine.g_hasSystemConfig["Item_HotKey_Hide_01"]).Trim();
                 if (!this.txtHotKeyHide.Text.Equals("") && !this.txtHotKeyHide.Text.ToUpper().Equals("NONE"))
                 {
-                    this._hotKeyHide01 = (HotKey.KeyModifiers)HotKey.ConvertStrToKeyModifiers(this.txtHotKeyHide.Text);
+                    this._hotKeyHide01 = HotKey.ConvertStrToKeyModifiers(this.txtHotKeyHide.Text);
                  }
                 else
                 {
@@ -223,7 +223,7 @@ namespace MorningDiary._01_Forms
                 this.txtHotKeyHideP.Text = Convert.ToString(GlobalDefine.g_hasSystemConfig["Item_HotKey_HideP_01"]).Trim();
                 if (!this.txtHotKeyHideP.Text.Equals("") && !this.txtHotKeyHideP.Text.ToUpper().Equals("NONE"))
                 {
-                    this._hotKeyHideP01 = (HotKey.KeyModifiers)HotKey.ConvertStrToKeyModifiers(this.txtHotKeyHideP.Text);
+                    this._hotKeyHideP01 = HotKey.ConvertStrToKeyModifiers(this.txtHotKeyHideP.Text);
                 }
                 else
                 {
@@ -249,7 +249,7 @@ namespace MorningDiary._01_Forms
                 this.txtHotKeyShow.Text = Convert.ToString(GlobalDefine.g_hasSystemConfig["Item_HotKey_Show_01"]).Trim();
                 if (!this.txtHotKeyShow.Text.Equals("") && !this.txtHotKeyShow.Text.ToUpper().Equals("NONE"))
                 {
-                    this._hotKeyShow01 = (HotKey.KeyModifiers)HotKey.ConvertStrToKeyModifiers(this.txtHotKeyShow.Text);
+                    this._hotKeyShow01 = HotKey.ConvertStrToKeyModifiers(this.txtHotKeyShow.Text);
                 }
                 else
                 {
@@ -281,7 +281,7 @@ namespace MorningDiary._01_Forms
             
             if (GlobalDefine.g_hasSystemConfig.ContainsKey("Item_Synch_StartAuto"))
             {
-                int startauto = BasePubfun.ConvertToInt32(GlobalDefine.g_hasSystemConfig["Item_Synch_StartAuto"], new int[0]);
+                int startauto = BasePubfun.ConvertToInt32(GlobalDefine.g_hasSystemConfig["Item_Synch_StartAuto"]);
                 if (startauto == 1)
                 {
                     this.chkStartAutoSynch.Checked = true;
@@ -297,7 +297,7 @@ namespace MorningDiary._01_Forms
 
             if (GlobalDefine.g_hasSystemConfig.ContainsKey("Item_Synch_CloseAuto"))
             {
-                int closeauto = BasePubfun.ConvertToInt32(GlobalDefine.g_hasSystemConfig["Item_Synch_CloseAuto"], new int[0]);
+                int closeauto = BasePubfun.ConvertToInt32(GlobalDefine.g_hasSystemConfig["Item_Synch_CloseAuto"]);
                 if (closeauto == 1)
                 {
                     this.chkCloseAutoSynch.Checked = true;

@@ -202,12 +202,10 @@ namespace MorningDiary._02_DBObject
         /// </summary>
         public string GetInsertSQL()
         {
-            string strInsertSQL = "insert into " + TABLE_NAME + " (" + __ListID + "," + __Name + "," + __Identity + "," + __Phone + "," + __Address + "," + __Remark + ") values('"
+            return "insert into " + TABLE_NAME + " (" + __ListID + "," + __Name + "," + __Identity + "," + __Phone + "," + __Address + "," + __Remark + ") values('"
                 + ProcIllegalString(ListID) + "','" + ProcIllegalString(Pubfun.StringCrypt(Name, 1)) + "','" + ProcIllegalString(Pubfun.StringCrypt(Identity, 1))
                 + "','" + ProcIllegalString(Pubfun.StringCrypt(Phone, 1)) + "','" + ProcIllegalString(Pubfun.StringCrypt(Address, 1))
                 + "','" + ProcIllegalString(Pubfun.StringCrypt(Remark, 1))+"')";
-
-            return strInsertSQL;
         }
         /// <summary>
         /// Replaces any ListID with the current time as a 17-digit yyyyMMddHHmmssfff string before
@@ -256,9 +254,7 @@ namespace MorningDiary._02_DBObject
         /// </summary>
         public string GetDeleteSQL()
         {
-            string strDeleteSQL = "delete from " + TABLE_NAME + " where " + __ListID + "='" + ProcIllegalString(ListID ?? "") + "'";
-
-            return strDeleteSQL;
+            return "delete from " + TABLE_NAME + " where " + __ListID + "='" + ProcIllegalString(ListID ?? "") + "'";
         }
         public override bool Delete()
         {
@@ -278,8 +274,7 @@ namespace MorningDiary._02_DBObject
 
         private static bool CheckTableExist()
         {
-            bool isExist = AccessMDBOperate.GetTables(TABLE_NAME);
-            return isExist;
+            return AccessMDBOperate.GetTables(TABLE_NAME);
         }
         /// <summary>
         /// Creates the table with ListID as a Text key and all six columns as Text; the arrays are
@@ -313,11 +308,11 @@ namespace MorningDiary._02_DBObject
             int nRecCount = listData.Count;
             for (int nIndex = 0; nIndex < nRecCount; nIndex++)
             {
-                TB_AddressList objSex = listData[nIndex];
+                TB_AddressList objAddress = listData[nIndex];
 
                 // Because each pair deletes by ListID before inserting, replaying it through
                 // TB_DataBak.ExceuteBakSQL restores the contact without duplicating it.
-                bool isAddOK = TB_DataBak.AddDataBakRec(objSex.GetDeleteSQL(), objSex.GetInsertSQL());
+                bool isAddOK = TB_DataBak.AddDataBakRec(objAddress.GetDeleteSQL(), objAddress.GetInsertSQL());
                 if (!isAddOK)
                     return false;
             }

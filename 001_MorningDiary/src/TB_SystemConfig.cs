@@ -200,20 +200,18 @@ namespace MorningDiary
 
         public string GetDeleteSQL()
         {
-            string strDeleteSql = "delete from " + TABLE_NAME
+            return "delete from " + TABLE_NAME
                 + " where (" + __CryptFlag + "=" + 1 + " and " + __ConfigItem + "='" + ProcIllegalString(Pubfun.StringCrypt(Item, 1)) + "')"
                 + " or (" + __CryptFlag + "=" + 0 + " and " + __ConfigItem + "='" + ProcIllegalString(Pubfun.StringCrypt(Item, 0)) + "')"
                 + " or (" + __CryptFlag + " is null and " + __ConfigItem + "='" + ProcIllegalString(Pubfun.StringCrypt(Item, 0)) + "')";
-            return strDeleteSql;
         }
         public string GetInsertSQL()
         {
-            string strInsertSql = "insert into " + TABLE_NAME + " (" + __ConfigItem + "," + __ConfigValue + "," + __CryptFlag
+            return "insert into " + TABLE_NAME + " (" + __ConfigItem + "," + __ConfigValue + "," + __CryptFlag
                                 + ") values('" + ProcIllegalString(Pubfun.StringCrypt(Item, 1)) + "',"
                                 + "'" + ProcIllegalString(Pubfun.StringCrypt(Value, 1)) + "',"
                                 + "" + 1 + ""
                                 + ")";
-            return strInsertSql;
         }
         #endregion
 

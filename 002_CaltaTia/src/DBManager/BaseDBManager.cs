@@ -52,13 +52,13 @@ namespace CaltaTia.DBManager {
             BaseDBManager objDB = null;
             int nLstSize = _lstParams.Count;
             for (int i = nLstSize; i <= nPos; i++) {
-                if (BaseParamsManager.GetParamsInstance(i).DbConnectType == 2) {
+                if (BaseParamsManager.GetParamsInstance(i).DbConnectType == BaseGlobalDefine.DBCONNECTTYPE_DATASET_OLEDB) {
                     objDB = new OleDBManager();
-                } else if (BaseParamsManager.GetParamsInstance(i).DbConnectType == 1) {
+                } else if (BaseParamsManager.GetParamsInstance(i).DbConnectType == BaseGlobalDefine.DBCONNECTTYPE_DATASET_MYSQL) {
                     objDB = new MySqlDBManager();
-                } else if (BaseParamsManager.GetParamsInstance(i).DbConnectType == 3) {
+                } else if (BaseParamsManager.GetParamsInstance(i).DbConnectType == BaseGlobalDefine.DBCONNECTTYPE_DATASET_SQLSERVER) {
                     objDB = new SqlDBManager();
-                } else if (BaseParamsManager.GetParamsInstance(i).DbConnectType == 4) {
+                } else if (BaseParamsManager.GetParamsInstance(i).DbConnectType == BaseGlobalDefine.DBCONNECTTYPE_DATASET_ORACLE) {
                     objDB = new OracleDBManager();
                 } else {
                     objDB = new MySqlDBManager();

@@ -5,7 +5,7 @@ namespace CaltaTia.XmlProc
 {
     public class AppSettings
     {
-        private int _nDBType = 2;
+        private int _nDBType = BasePublic.BaseGlobalDefine.DBCONNECTTYPE_DATASET_OLEDB;
         private string _strDBConnection =
             @"Provider=SQLOLEDB.1;Persist Security Info=True;Initial Catalog=SQL SERVER;Data Source=127.0.0.1;User Id=sa;Password=;";
         private string _strLogFilePath = @".\log\";

@@ -18,7 +18,7 @@ namespace CaltaTia.FTPCls
 		/// Starts at FILE_PATH_TYPE_DIR (0), so a new entry counts as a directory until it is set
 		/// otherwise.
 		/// </summary>
-		private int    _nFilePathType = 0;   //文件类型
+		private int    _nFilePathType = FILE_PATH_TYPE_DIR;   //文件类型
 		private Image  _imgType;               //类型对应的缩略图
 		private long   _nFileSize = 0;       //对应文件大小
 		private string _strCreateTime;    //创建时间

@@ -253,7 +253,7 @@ namespace CaltaTia.FTPCls
             for (int i = 0; i < len; i++)
             {
                 DB_FTP_DIR_FILE dirFile = lstDirFileList[i];
-                if (dirFile.FilePathType == 1)
+                if (dirFile.FilePathType == DB_FTP_DIR_FILE.FILE_PATH_TYPE_FILE)
                 {
                     string strLocalFile = strLocalDir + "\\" + dirFile.FilePathName;
                     if (!IsPathInFolder(strLocalDir, strLocalFile))
@@ -271,7 +271,7 @@ namespace CaltaTia.FTPCls
                         RemotePath = strRemoteDir;
                     }
                 }
-                else if (dirFile.FilePathType == 0)
+                else if (dirFile.FilePathType == DB_FTP_DIR_FILE.FILE_PATH_TYPE_DIR)
                 {
                     if (!IsPathInFolder(strLocalDir, strLocalDir + "\\" + dirFile.FilePathName))
                     {
@@ -375,7 +375,7 @@ namespace CaltaTia.FTPCls
             {
                 DB_FTP_DIR_FILE parentdir = new DB_FTP_DIR_FILE();
                 parentdir.FilePathName = "<上层目录>";
-                parentdir.FilePathType = 2;
+                parentdir.FilePathType = DB_FTP_DIR_FILE.FILE_PATH_TYPE_PARENT;
                 parentdir.FilePathTypeImg = _imgParent;
                 lstFileDir.Add(parentdir);
                 string strRequestUrl = Host.TrimEnd('/') + RemotePath;
@@ -426,16 +426,16 @@ namespace CaltaTia.FTPCls
                     s1 = trimLine.Substring(24, 5).Trim().ToUpper();
                     if (s1.Equals("<DIR>"))
                     {
-                        dirFile.FilePathType = 0;
+                        dirFile.FilePathType = DB_FTP_DIR_FILE.FILE_PATH_TYPE_DIR;
                         dirFile.FilePathTypeImg = _imgFolder;
                     }
                     else
                     {
-                        dirFile.FilePathType = 1;
+                        dirFile.FilePathType = DB_FTP_DIR_FILE.FILE_PATH_TYPE_FILE;
                         dirFile.FilePathTypeImg = _imgFile;
                     }
                 }
-                if (dirFile.FilePathType == 1 && trimLine.Length >= 39)
+                if (dirFile.FilePathType == DB_FTP_DIR_FILE.FILE_PATH_TYPE_FILE && trimLine.Length >= 39)
                 {
                     dirFile.FileSize = CaltaTia.BasePublic.BasePubfun.ConvertToInt64(trimLine.Substring(29, 10).Trim(), 0);
                 }
@@ -465,16 +465,16 @@ namespace CaltaTia.FTPCls
                     s1 = trimLine.Substring(0, 1).Trim().ToUpper();
                     if (s1.Equals("D"))
                     {
-                        dirFile.FilePathType = 0;
+                        dirFile.FilePathType = DB_FTP_DIR_FILE.FILE_PATH_TYPE_DIR;
                         dirFile.FilePathTypeImg = _imgFolder;
                     }
                     else
                     {
-                        dirFile.FilePathType = 1;
+                        dirFile.FilePathType = DB_FTP_DIR_FILE.FILE_PATH_TYPE_FILE;
                         dirFile.FilePathTypeImg = _imgFile;
                     }
                 }
-                if (dirFile.FilePathType == 1)
+                if (dirFile.FilePathType == DB_FTP_DIR_FILE.FILE_PATH_TYPE_FILE)
                 {
                     dirFile.FileSize = GetFileSize(dirFile.FilePathName) ;
                 }
@@ -563,13 +563,13 @@ namespace CaltaTia.FTPCls
             for (int i = 0; i < len; i++)
             {
                 DB_FTP_DIR_FILE dirFile = lstDirFileList[i];
-                if (dirFile.FilePathType == 1)
+                if (dirFile.FilePathType == DB_FTP_DIR_FILE.FILE_PATH_TYPE_FILE)
                 {
                     RemotePath += dirName;
                     DeleteFile(dirFile.FilePathName);
                     RemotePath = strRemoteDir;
                 }
-                else if (dirFile.FilePathType == 0)
+                else if (dirFile.FilePathType == DB_FTP_DIR_FILE.FILE_PATH_TYPE_DIR)
                 {
                     RemotePath += dirName;
                     RemoveDirectory(dirFile.FilePathName);

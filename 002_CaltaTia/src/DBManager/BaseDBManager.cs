@@ -107,9 +107,7 @@ namespace CaltaTia.DBManager {
         /// </param>
         internal virtual int ExceuteSQL(String strSQL, IDbConnection objConn, IDbTransaction objTrans) {
             // -1 is also the value OleDBManager returns when execution fails.
-            int result = -1;
-
-            return result;
+            return -1;
         }
 
         /// <summary>
@@ -118,9 +116,7 @@ namespace CaltaTia.DBManager {
         /// </summary>
         internal virtual DataSet ExcecuteQuerySQL(String strSQL, String strTableName, IDbConnection objConn, IDbTransaction objTrans) {
 
-            DataSet ds = null;
-
-            return ds;
+            return null;
         }
 
         /// <summary>
@@ -130,16 +126,12 @@ namespace CaltaTia.DBManager {
         /// <param name="strSQL">
         /// </param>
         public virtual int ExceuteSQL(String strSQL) {
-            int result = -1;
-
-            return result;
+            return -1;
         }
 
         public virtual DataSet ExcecuteQuerySQL(String strSQL, String strTableName) {
 
-            DataSet ds = null;
-
-            return ds;
+            return null;
         }
 
         public virtual MySQLDataReader ExceuteQuerySQL_Reader(String strSQL) {

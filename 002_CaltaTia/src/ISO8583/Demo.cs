@@ -115,8 +115,7 @@ namespace CaltaTia.ISO8583
             package.SetString(48, "99          20080422              01                   7512IX13                       ");
             package.SetString(53, "");
             package.SetString(102, "03056505100001080044");
-            byte[] sendBuffer = package.GetSendBuffer();
-            return sendBuffer;
+            return package.GetSendBuffer();
         }
 
         /// <summary>

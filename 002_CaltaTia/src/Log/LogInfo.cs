@@ -216,8 +216,7 @@ namespace CaltaTia.Log
 
                 try
                 {
-                    DateTime dtNow = DateTime.Now;
-                    writer.WriteLine("时间:" + dtNow.ToString());
+                    writer.WriteLine("时间:" + DateTime.Now.ToString());
                     writer.WriteLine(Message);
                     writer.WriteLine();
                     writer.Flush();

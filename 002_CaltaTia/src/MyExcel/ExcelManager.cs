@@ -350,15 +350,13 @@ namespace CaltaTia.MyExcel {
                         // A save failure, such as the target file being open elsewhere, shows its
                         // own message, but the cleanup, the visible window and Finished still
                         // follow.
-                        string logInfo = "导出文件时出错,文件可能正被打开！\n" + ex.Message;
-                        MessageBox.Show(logInfo, "导出到Excel");
+                        MessageBox.Show("导出文件时出错,文件可能正被打开！\n" + ex.Message, "导出到Excel");
                     }
                 }
             } catch (Exception ex) {
                 // Any other error while building the sheet ends the export with a message. The
                 // cleanup and the Finished event below still run.
-                string logInfo = "导出文件时出错！\n" + ex.Message;
-                MessageBox.Show(logInfo, "导出到Excel");
+                MessageBox.Show("导出文件时出错！\n" + ex.Message, "导出到Excel");
             }
             // Each held COM wrapper is released, innermost first, and its variable is cleared.
             if (range != null) {

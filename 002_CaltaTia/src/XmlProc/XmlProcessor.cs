@@ -118,8 +118,7 @@ namespace CaltaTia.XmlProc
         }
         public XmlProcessor Copy()
         {
-            XmlProcessor objRst = new XmlProcessor(_strXmlFilePath,_strXmlFileName,_objDs);
-            return objRst;
+            return new XmlProcessor(_strXmlFilePath,_strXmlFileName,_objDs);
         }
         public bool InsertARecord(XmlRecord objRec,int nPos)
         {
@@ -507,15 +506,13 @@ namespace CaltaTia.XmlProc
         }
         public IList<XmlRecord> GetRecordList(String strRecordName)
         {
-            IList<XmlRecord> lstRst=GetRecordList(strRecordName,null);
-            return lstRst;
+            return GetRecordList(strRecordName,null);
         }
         public IList<XmlRecord> GetRecordList(string strRecordName, String strKeyName, String strKeyValue)
         {
             Hashtable hasFilter = new Hashtable();
             hasFilter.Add(strKeyName, strKeyValue);
-            IList<XmlRecord> lstRst = GetRecordList(strRecordName, hasFilter);
-            return lstRst;
+            return GetRecordList(strRecordName, hasFilter);
         }
         public bool RemoveRecord(string strRecordName, String strKeyName, String strKeyValue)
         {

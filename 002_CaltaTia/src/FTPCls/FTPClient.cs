@@ -410,7 +410,7 @@ namespace CaltaTia.FTPCls
         {
             DB_FTP_DIR_FILE dirFile = new DB_FTP_DIR_FILE();
             string trimLine = strListLine.Trim();
-            string s1;
+            string strType;
             if (trimLine.Length < 1)
             {
                 return dirFile;
@@ -423,8 +423,8 @@ namespace CaltaTia.FTPCls
                 }
                 if (trimLine.Length >= 29)
                 {
-                    s1 = trimLine.Substring(24, 5).Trim().ToUpper();
-                    if (s1.Equals("<DIR>"))
+                    strType = trimLine.Substring(24, 5).Trim().ToUpper();
+                    if (strType.Equals("<DIR>"))
                     {
                         dirFile.FilePathType = DB_FTP_DIR_FILE.FILE_PATH_TYPE_DIR;
                         dirFile.FilePathTypeImg = _imgFolder;
@@ -462,8 +462,8 @@ namespace CaltaTia.FTPCls
                 }
                 if (trimLine.Length >= 1)
                 {
-                    s1 = trimLine.Substring(0, 1).Trim().ToUpper();
-                    if (s1.Equals("D"))
+                    strType = trimLine.Substring(0, 1).Trim().ToUpper();
+                    if (strType.Equals("D"))
                     {
                         dirFile.FilePathType = DB_FTP_DIR_FILE.FILE_PATH_TYPE_DIR;
                         dirFile.FilePathTypeImg = _imgFolder;

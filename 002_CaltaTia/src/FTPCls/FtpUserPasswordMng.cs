@@ -117,7 +117,7 @@ namespace CaltaTia.FTPCls
             {
                 return "密码修改失败!";
             }
-            string ss = "SITE PSWD " + oldPassword + " " + newPassword;
+            string strCommand = "SITE PSWD " + oldPassword + " " + newPassword;
             pOpen = InternetOpen("FtpConnection", InternetOpenType.Direct, null, null, 0);
             if (pOpen == (System.IntPtr)0)
             {
@@ -132,14 +132,14 @@ namespace CaltaTia.FTPCls
                 );
                 if (pConnect != (System.IntPtr)0)
                 {
-                    bool bINTERNET_FLAG_PASSIVE = FtpCommand
+                    bool bSucceed = FtpCommand
                         (
                            pConnect,
                            false,
                            (System.IntPtr)1,
-                            ss, IntPtr.Zero, IntPtr.Zero
+                            strCommand, IntPtr.Zero, IntPtr.Zero
                         );
-                    if (bINTERNET_FLAG_PASSIVE)
+                    if (bSucceed)
                     {
                         strResult = "密码修改成功!";
                     }

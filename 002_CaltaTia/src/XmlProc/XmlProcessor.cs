@@ -478,7 +478,7 @@ namespace CaltaTia.XmlProc
                     DataRow dr = dt.Rows[i];
                     XmlRecord objRec = new XmlRecord(strRecordName, "");
                     int nCount = dt.Columns.Count;
-                    bool blnSame = false;
+                    bool blnDiffer = false;
                     for (int j = 0; j < nCount; j++)
                     {
                         String strFieldName = dt.Columns[j].ColumnName;
@@ -488,11 +488,11 @@ namespace CaltaTia.XmlProc
                         {
                             if (!strVal.Equals(Convert.ToString(hasFilter[strFieldName])))
                             {
-                                blnSame = true;
+                                blnDiffer = true;
                             }
                         }
                     }
-                    if (!blnSame)
+                    if (!blnDiffer)
                     {
                         lstRst.Add(objRec);
                     }

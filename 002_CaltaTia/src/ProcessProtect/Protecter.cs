@@ -138,7 +138,7 @@ namespace CaltaTia.ProcessProtect
                 this._blnProtectFlag = true;
                 // The thread is created with default settings, which makes it a foreground thread,
                 // so it keeps the application alive until the loop ends or Stop aborts it.
-                _objThread = new Thread((ThreadStart)MonitProtecter);
+                _objThread = new Thread(MonitProtecter);
                 _objThread.Start();
                 this.IsRunning = true;
             }

@@ -52,13 +52,13 @@ namespace CaltaTia.DBManager {
             BaseDBManager objDB = null;
             int nLstSize = _lstParams.Count;
             for (int i = nLstSize; i <= nPos; i++) {
-                if (BaseParamsManager.GetParamsInstance(i).DbConnectType == 2) {
+                if (BaseParamsManager.GetParamsInstance(i).DbConnectType == BaseGlobalDefine.DBCONNECTTYPE_DATASET_OLEDB) {
                     objDB = new OleDBManager();
-                } else if (BaseParamsManager.GetParamsInstance(i).DbConnectType == 1) {
+                } else if (BaseParamsManager.GetParamsInstance(i).DbConnectType == BaseGlobalDefine.DBCONNECTTYPE_DATASET_MYSQL) {
                     objDB = new MySqlDBManager();
-                } else if (BaseParamsManager.GetParamsInstance(i).DbConnectType == 3) {
+                } else if (BaseParamsManager.GetParamsInstance(i).DbConnectType == BaseGlobalDefine.DBCONNECTTYPE_DATASET_SQLSERVER) {
                     objDB = new SqlDBManager();
-                } else if (BaseParamsManager.GetParamsInstance(i).DbConnectType == 4) {
+                } else if (BaseParamsManager.GetParamsInstance(i).DbConnectType == BaseGlobalDefine.DBCONNECTTYPE_DATASET_ORACLE) {
                     objDB = new OracleDBManager();
                 } else {
                     objDB = new MySqlDBManager();
@@ -107,9 +107,7 @@ namespace CaltaTia.DBManager {
         /// </param>
         internal virtual int ExceuteSQL(String strSQL, IDbConnection objConn, IDbTransaction objTrans) {
             // -1 is also the value OleDBManager returns when execution fails.
-            int result = -1;
-
-            return result;
+            return -1;
         }
 
         /// <summary>
@@ -118,9 +116,7 @@ namespace CaltaTia.DBManager {
         /// </summary>
         internal virtual DataSet ExcecuteQuerySQL(String strSQL, String strTableName, IDbConnection objConn, IDbTransaction objTrans) {
 
-            DataSet ds = null;
-
-            return ds;
+            return null;
         }
 
         /// <summary>
@@ -130,16 +126,12 @@ namespace CaltaTia.DBManager {
         /// <param name="strSQL">
         /// </param>
         public virtual int ExceuteSQL(String strSQL) {
-            int result = -1;
-
-            return result;
+            return -1;
         }
 
         public virtual DataSet ExcecuteQuerySQL(String strSQL, String strTableName) {
 
-            DataSet ds = null;
-
-            return ds;
+            return null;
         }
 
         public virtual MySQLDataReader ExceuteQuerySQL_Reader(String strSQL) {

@@ -118,8 +118,7 @@ namespace CaltaTia.XmlProc
         }
         public XmlProcessor Copy()
         {
-            XmlProcessor objRst = new XmlProcessor(_strXmlFilePath,_strXmlFileName,_objDs);
-            return objRst;
+            return new XmlProcessor(_strXmlFilePath,_strXmlFileName,_objDs);
         }
         public bool InsertARecord(XmlRecord objRec,int nPos)
         {
@@ -479,7 +478,7 @@ namespace CaltaTia.XmlProc
                     DataRow dr = dt.Rows[i];
                     XmlRecord objRec = new XmlRecord(strRecordName, "");
                     int nCount = dt.Columns.Count;
-                    bool blnSame = false;
+                    bool blnDiffer = false;
                     for (int j = 0; j < nCount; j++)
                     {
                         String strFieldName = dt.Columns[j].ColumnName;
@@ -489,11 +488,11 @@ namespace CaltaTia.XmlProc
                         {
                             if (!strVal.Equals(Convert.ToString(hasFilter[strFieldName])))
                             {
-                                blnSame = true;
+                                blnDiffer = true;
                             }
                         }
                     }
-                    if (!blnSame)
+                    if (!blnDiffer)
                     {
                         lstRst.Add(objRec);
                     }
@@ -507,15 +506,13 @@ namespace CaltaTia.XmlProc
         }
         public IList<XmlRecord> GetRecordList(String strRecordName)
         {
-            IList<XmlRecord> lstRst=GetRecordList(strRecordName,null);
-            return lstRst;
+            return GetRecordList(strRecordName,null);
         }
         public IList<XmlRecord> GetRecordList(string strRecordName, String strKeyName, String strKeyValue)
         {
             Hashtable hasFilter = new Hashtable();
             hasFilter.Add(strKeyName, strKeyValue);
-            IList<XmlRecord> lstRst = GetRecordList(strRecordName, hasFilter);
-            return lstRst;
+            return GetRecordList(strRecordName, hasFilter);
         }
         public bool RemoveRecord(string strRecordName, String strKeyName, String strKeyValue)
         {

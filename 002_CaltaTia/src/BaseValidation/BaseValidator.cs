@@ -8,7 +8,7 @@ namespace CaltaTia.BaseValidation
     {
         protected bool _IsCanNull = false;
         protected string _strMessage = "";
-        protected int _intValidationCode = 0;
+        protected int _intValidationCode = BaseValidationCode.VALIDATION_CODE_SUCCESS;
         protected object _objValidatedValue = null;
 
         public BaseValidator()

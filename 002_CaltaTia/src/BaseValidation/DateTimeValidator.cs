@@ -26,7 +26,7 @@ namespace CaltaTia.BaseValidation
 		}
 		public bool IsValid(object objValue)
 		{
-			_intValidationCode = 0;
+			_intValidationCode = BaseValidationCode.VALIDATION_CODE_SUCCESS;
 			// Only null counts as empty; an empty string goes on to the pattern and fails it.
 			if (objValue == null)
 			{
@@ -38,7 +38,7 @@ namespace CaltaTia.BaseValidation
 				else
 				{
 					_strMessage = "不能为空！";
-					_intValidationCode = 1;
+					_intValidationCode = BaseValidationCode.VALIDATION_CODE_FAIL;
 					return false;
 				}
 			}
@@ -49,7 +49,7 @@ namespace CaltaTia.BaseValidation
 			if (!bRtn)
 			{
 				_strMessage = "必须是日期(时间)格式！";
-				_intValidationCode = 1;
+				_intValidationCode = BaseValidationCode.VALIDATION_CODE_FAIL;
 			}
 			else
 			{
@@ -93,7 +93,7 @@ namespace CaltaTia.BaseValidation
 				catch (System.Exception Error)
 				{
 					_strMessage = "格式错误："+Error.ToString();
-					_intValidationCode = 1;
+					_intValidationCode = BaseValidationCode.VALIDATION_CODE_FAIL;
 					return false;
 				}
 				

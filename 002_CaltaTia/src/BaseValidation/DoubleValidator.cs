@@ -16,13 +16,13 @@ namespace CaltaTia.BaseValidation
 
         public bool IsValid(object objValue)
         {
-            _intValidationCode = 0;
+            _intValidationCode = BaseValidationCode.VALIDATION_CODE_SUCCESS;
             if (objValue == null || objValue == DBNull.Value || objValue.ToString() == "")
             {
                 if (!this._IsCanNull)
                 {
                     _strMessage = "不能为空！";
-                    _intValidationCode = 1;
+                    _intValidationCode = BaseValidationCode.VALIDATION_CODE_FAIL;
                 }
                 else
                     _strMessage = "数据校验通过！";
@@ -39,7 +39,7 @@ namespace CaltaTia.BaseValidation
             else
             {
                 _strMessage = "必须是数值！";
-                _intValidationCode = 1;
+                _intValidationCode = BaseValidationCode.VALIDATION_CODE_FAIL;
             }
             return _IsSuccess;
         }

@@ -20,7 +20,7 @@ namespace CaltaTia.BaseValidation
 
 		public bool IsValid(object objValue)
 		{
-			_intValidationCode = 0;
+			_intValidationCode = BaseValidationCode.VALIDATION_CODE_SUCCESS;
 			if (objValue == null || objValue == DBNull.Value || objValue.ToString() == "")
 			{
 				if (_IsCanNull)
@@ -30,7 +30,7 @@ namespace CaltaTia.BaseValidation
 				else
 				{
 					_strMessage = "不能为空！";
-					_intValidationCode = 1;
+					_intValidationCode = BaseValidationCode.VALIDATION_CODE_FAIL;
 				}
 				return _IsCanNull;
 			}
@@ -43,7 +43,7 @@ namespace CaltaTia.BaseValidation
 			}
 			else
 			{
-				_intValidationCode = 1;
+				_intValidationCode = BaseValidationCode.VALIDATION_CODE_FAIL;
 				_strMessage = _strErrorMessage;
 			}
 			return bResult;

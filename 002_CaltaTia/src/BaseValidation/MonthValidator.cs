@@ -30,7 +30,7 @@ namespace CaltaTia.BaseValidation
 
         public bool IsValid(Object objValue)
         {
-            _intValidationCode = 0;
+            _intValidationCode = BaseValidationCode.VALIDATION_CODE_SUCCESS;
             if(objValue==null)
             {
                 if(this._IsCanNull)
@@ -41,7 +41,7 @@ namespace CaltaTia.BaseValidation
                 else
                 {
                     _strMessage = "不能为空！";
-                    _intValidationCode = 1;
+                    _intValidationCode = BaseValidationCode.VALIDATION_CODE_FAIL;
                     return false;
                 }
             }
@@ -53,7 +53,7 @@ namespace CaltaTia.BaseValidation
             if(!bRet)
             {
                 _strMessage = "必须是月份格式！（YYYY-MM或YYYY/MM或YYYYMM）";
-                _intValidationCode = 1;
+                _intValidationCode = BaseValidationCode.VALIDATION_CODE_FAIL;
             }
             else
             {

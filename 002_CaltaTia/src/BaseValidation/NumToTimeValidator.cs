@@ -28,7 +28,7 @@ namespace CaltaTia.BaseValidation
 		}
 		public bool IsValid(object objValue)
 		{
-			_intValidationCode = 0;
+			_intValidationCode = BaseValidationCode.VALIDATION_CODE_SUCCESS;
 			// Cleared first so that a failed or empty check never leaves an earlier result for
 			// GetValidatedValue.
 			_objValidatedValue = null;
@@ -42,7 +42,7 @@ namespace CaltaTia.BaseValidation
 				else
 				{
 					_strMessage = "不能为空！";
-					_intValidationCode = 1;
+					_intValidationCode = BaseValidationCode.VALIDATION_CODE_FAIL;
 					return false;
 				}
 			}
@@ -67,7 +67,7 @@ namespace CaltaTia.BaseValidation
 				else
 				{
 					_strMessage = "必须是时间格式！";
-					_intValidationCode = 1;
+					_intValidationCode = BaseValidationCode.VALIDATION_CODE_FAIL;
 				}
 			}
 			else

@@ -30,7 +30,7 @@ namespace CaltaTia.BaseValidation
         /// <returns>检查是否匹配</returns>
         public bool IsValid(object objValue)
         {
-            _intValidationCode = 0;
+            _intValidationCode = BaseValidationCode.VALIDATION_CODE_SUCCESS;
             // Null, DBNull and empty text count as empty, and the result is then whatever
             // _IsCanNull allows.
             if (objValue == null || objValue == DBNull.Value || objValue.ToString() == "")
@@ -38,7 +38,7 @@ namespace CaltaTia.BaseValidation
                 if (!this._IsCanNull)
                 {
                     _strMessage = "不能为空！";
-                    _intValidationCode = 1;
+                    _intValidationCode = BaseValidationCode.VALIDATION_CODE_FAIL;
                 }
                 else
                     _strMessage = "数据校验通过！";
@@ -60,7 +60,7 @@ namespace CaltaTia.BaseValidation
             if (_IsSuccess)
                 _strMessage = "数据校验通过！";
              else
-                _intValidationCode = 1;
+                _intValidationCode = BaseValidationCode.VALIDATION_CODE_FAIL;
             return _IsSuccess;
         }
 

@@ -32,7 +32,7 @@ namespace CaltaTia.BaseValidation
                 }
                 else
                 {
-                    _intValidationCode = 0;
+                    _intValidationCode = BaseValidationCode.VALIDATION_CODE_SUCCESS;
                     _objValidatedValue = null;
                     _strMessage = "";
                 }

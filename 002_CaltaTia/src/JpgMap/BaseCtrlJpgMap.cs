@@ -410,7 +410,7 @@ namespace CaltaTia.JpgMap
         /// </summary>
         private void ImageZoom(double nProportion)
         {
-            if (!IsOutImageScale(pictureBox1.Width * nProportion, pictureBox1.Height * nProportion))
+            if (!IsInImageScale(pictureBox1.Width * nProportion, pictureBox1.Height * nProportion))
             {
                 MessageBox.Show("地图放大倍数超出上限！");
                 return;
@@ -492,7 +492,7 @@ namespace CaltaTia.JpgMap
                     nProportion = (double)this.Height / recPartZoom.Height;
                 }
 
-                if (!IsOutImageScale(pictureBox1.Width * nProportion, pictureBox1.Height * nProportion))
+                if (!IsInImageScale(pictureBox1.Width * nProportion, pictureBox1.Height * nProportion))
                 {
                     MessageBox.Show("地图放大倍数超出上限！");
                     return;
@@ -525,7 +525,7 @@ namespace CaltaTia.JpgMap
         /// <param name="nWidth"></param>
         /// <param name="nHeight"></param>
         /// <returns></returns>
-        private bool IsOutImageScale(double nWidth, double nHeight)
+        private bool IsInImageScale(double nWidth, double nHeight)
         {
             if (nWidth > 20000 || nHeight > 20000 || nWidth * nHeight > 25000000)
             {

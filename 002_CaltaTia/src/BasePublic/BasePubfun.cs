@@ -841,8 +841,8 @@ namespace CaltaTia.BasePublic
         /// <returns></returns>
         public static Int64 ConvertAciiByteArrayToInt64(byte[] bytArray, int nStart, int nLen)
         {
-            string strSigleHexData = ConvertAsciiByteArrayToString(bytArray, nStart, nLen);
-            return ConvertToInt64(strSigleHexData);
+            string strAsciiData = ConvertAsciiByteArrayToString(bytArray, nStart, nLen);
+            return ConvertToInt64(strAsciiData);
         }
 
         /// <summary>
@@ -854,8 +854,8 @@ namespace CaltaTia.BasePublic
         /// <returns></returns>
         public static Int32 ConvertAciiByteArrayToInt32(byte[] bytArray, int nStart, int nLen)
         {
-            string strSigleHexData = ConvertAsciiByteArrayToString(bytArray, nStart, nLen);
-            return ConvertToInt32(strSigleHexData);
+            string strAsciiData = ConvertAsciiByteArrayToString(bytArray, nStart, nLen);
+            return ConvertToInt32(strAsciiData);
         }
 
         /// <summary>

@@ -906,13 +906,12 @@ namespace CaltaTia.BasePublic
         {
             byte[] bytData = new byte[nLen];
             Array.Copy(bytArray, nStart, bytData, 0, bytData.Length);
-            Int64 nReturn = 0;
             string strValue = "";
             for (int i = 0; i < bytData.Length; i++)
             {
                 strValue += Convert.ToString(bytData[i], 16).PadLeft(2, '0');
             }
-            return nReturn = ConvertToInt64(strValue);
+            return ConvertToInt64(strValue);
         }
         /// <summary>
         /// BCD码转换为Int64
@@ -921,14 +920,13 @@ namespace CaltaTia.BasePublic
         /// <returns></returns>
         public static Int64 BCDByteArrayToInt64(byte[] bytArray)
         {
-            Int64 lReturn = 0;
             string strValue = "";
             int nLen = bytArray.Length;
             for (int i = 0; i < nLen; i++)
             {
                 strValue += Convert.ToString(bytArray[i], 16).PadLeft(2, '0');
             }
-            return lReturn = ConvertToInt64(strValue);
+            return ConvertToInt64(strValue);
         }
     }
 }

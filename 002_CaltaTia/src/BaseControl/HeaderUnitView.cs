@@ -470,7 +470,7 @@ namespace CaltaTia.BaseControl
             {
                 return;
             }
-            DataGridViewRow TheRow, tmpRow;
+            DataGridViewRow TheRow;
             int  intTarget /*目标的索引值*/;
             int iRowIndex;
             // DragEventArgs X and Y are screen coordinates, which is why GetRowFromPoint compares

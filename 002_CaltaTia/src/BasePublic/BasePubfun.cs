@@ -309,7 +309,7 @@ namespace CaltaTia.BasePublic
             }
        
             long temp;
-            temp = Convert.ToInt64(objValue is string ? decimal.Parse((string)objValue, NumberStyles.Float) : objValue);
+            temp = ConvertValidatedToInt64(objValue);
             byte lTemp;
 
             if (temp > byte.MaxValue || temp < byte.MinValue)
@@ -345,7 +345,7 @@ namespace CaltaTia.BasePublic
             }
           
             long temp;
-            temp = Convert.ToInt64(objValue is string ? decimal.Parse((string)objValue, NumberStyles.Float) : objValue);
+            temp = ConvertValidatedToInt64(objValue);
             int lTemp;
 
             if (temp > int.MaxValue || temp < int.MinValue)
@@ -380,8 +380,16 @@ namespace CaltaTia.BasePublic
             }
           
             long lTemp;
-            lTemp = Convert.ToInt64(objValue is string ? decimal.Parse((string)objValue, NumberStyles.Float) : objValue);
+            lTemp = ConvertValidatedToInt64(objValue);
             return lTemp;
+        }
+
+        /// <summary>
+        /// 把已通过数值校验的对象转换成长整型：字符串经 decimal 读入，所以 "12.5"、"1e3" 这样的写法也能转换
+        /// </summary>
+        private static long ConvertValidatedToInt64(object objValue)
+        {
+            return Convert.ToInt64(objValue is string ? decimal.Parse((string)objValue, NumberStyles.Float) : objValue);
         }
 
         /// <summary>

@@ -871,22 +871,7 @@ namespace CaltaTia.BasePublic
         /// </summary>
         public static Int32 ConvertByteArrayToInt32(byte[] bytArray)
         {
-            long lReturn = 0;
-            int nLen = bytArray.Length;
-            for (int i = 0; i < nLen; i++)
-            {
-                lReturn = lReturn + (Convert.ToInt64(bytArray[i]) * BaseMathProc.MathPower(256, i));
-            }
-            int nTemp = 0;
-            if (lReturn > int.MaxValue)
-            {
-                nTemp = Convert.ToInt32(lReturn - 0x100000000L);
-            }
-            else
-            {
-                nTemp = Convert.ToInt32(lReturn);
-            }
-            return nTemp;
+            return BaseMathProc.ByteArrayToInt32(bytArray);
         }
 
         /// <summary>

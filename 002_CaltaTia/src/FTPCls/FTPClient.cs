@@ -250,46 +250,41 @@ namespace CaltaTia.FTPCls
                 return false;
             }
             int len = lstDirFileList.Count;
-            for (int i = 0; i < len; i++)
+            // the remote path is put back also when a download throws
+            try
             {
-                DB_FTP_DIR_FILE dirFile = lstDirFileList[i];
-                if (dirFile.FilePathType == DB_FTP_DIR_FILE.FILE_PATH_TYPE_FILE)
+                for (int i = 0; i < len; i++)
                 {
-                    string strLocalFile = strLocalDir + "\\" + dirFile.FilePathName;
-                    if (!IsPathInFolder(strLocalDir, strLocalFile))
+                    DB_FTP_DIR_FILE dirFile = lstDirFileList[i];
+                    if (dirFile.FilePathType == DB_FTP_DIR_FILE.FILE_PATH_TYPE_FILE)
                     {
-                        OutputLog("跳过本地目录之外的路径:" + dirFile.FilePathName);
-                        continue;
-                    }
-                    RemotePath += dirName;
-                    try
-                    {
+                        string strLocalFile = strLocalDir + "\\" + dirFile.FilePathName;
+                        if (!IsPathInFolder(strLocalDir, strLocalFile))
+                        {
+                            OutputLog("跳过本地目录之外的路径:" + dirFile.FilePathName);
+                            continue;
+                        }
+                        RemotePath += dirName;
                         Download(dirFile.FilePathName, strLocalFile);
-                    }
-                    finally
-                    {
                         RemotePath = strRemoteDir;
                     }
-                }
-                else if (dirFile.FilePathType == DB_FTP_DIR_FILE.FILE_PATH_TYPE_DIR)
-                {
-                    if (!IsPathInFolder(strLocalDir, strLocalDir + "\\" + dirFile.FilePathName))
+                    else if (dirFile.FilePathType == DB_FTP_DIR_FILE.FILE_PATH_TYPE_DIR)
                     {
-                        OutputLog("跳过本地目录之外的路径:" + dirFile.FilePathName);
-                        continue;
-                    }
-                    RemotePath += dirName;
-                    try
-                    {
+                        if (!IsPathInFolder(strLocalDir, strLocalDir + "\\" + dirFile.FilePathName))
+                        {
+                            OutputLog("跳过本地目录之外的路径:" + dirFile.FilePathName);
+                            continue;
+                        }
+                        RemotePath += dirName;
                         DownloadDirectory(dirFile.FilePathName, strLocalDir);
-                    }
-                    finally
-                    {
                         RemotePath = strRemoteDir;
                     }
                 }
             }
-            RemotePath = strRemoteDir;
+            finally
+            {
+                RemotePath = strRemoteDir;
+            }
             return true;
         }
 

@@ -21,8 +21,7 @@ namespace Tests
 
         public AccessTests()
         {
-            BaseDBParams p = BaseParamsManager.GetParamsInstance(0);
-            _objSaved = new BaseDBParams { DbConnectType = p.DbConnectType, ConnectionString = p.ConnectionString, CharSet = p.CharSet, DBConnectSize = p.DBConnectSize, SetFinished = p.SetFinished };
+            _objSaved = DBManagerTests.CopyParams(BaseParamsManager.GetParamsInstance(0), new BaseDBParams());
             Directory.CreateDirectory(_strDir);
             LogInfo.GetInstance().FileLogPath = _strDir + Path.DirectorySeparatorChar;
             LogInfo.GetInstance().SwitchWriteErrLog = true;
@@ -34,8 +33,7 @@ namespace Tests
         public void Dispose()
         {
             BaseDBManager.getInstance().CloseAllConnection();
-            BaseDBParams p = BaseParamsManager.GetParamsInstance(0);
-            p.DbConnectType = _objSaved.DbConnectType; p.ConnectionString = _objSaved.ConnectionString; p.CharSet = _objSaved.CharSet; p.DBConnectSize = _objSaved.DBConnectSize; p.SetFinished = _objSaved.SetFinished;
+            DBManagerTests.CopyParams(_objSaved, BaseParamsManager.GetParamsInstance(0));
             BaseDBManager.Reset();
             AccessMDBOperate._hasAllTables.Clear();
             LogInfo.GetInstance().FileLogPath = _strLogPath;

@@ -20,12 +20,19 @@ namespace Tests
         private readonly bool _blnErrLog = LogInfo.GetInstance().SwitchWriteErrLog;
         private readonly string _strTmpLog = Path.Combine(Path.GetTempPath(), "dbtests-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
 
+        // a test class keeps the settings of a position and puts them back when it ends
+        internal static BaseDBParams CopyParams(BaseDBParams objFrom, BaseDBParams objTo)
+        {
+            objTo.DbConnectType = objFrom.DbConnectType; objTo.ConnectionString = objFrom.ConnectionString; objTo.CharSet = objFrom.CharSet;
+            objTo.DBConnectSize = objFrom.DBConnectSize; objTo.SetFinished = objFrom.SetFinished;
+            return objTo;
+        }
+
         public DBManagerTests()
         {
             for (int i = 0; i < _arrSaved.Length; i++)
             {
-                BaseDBParams p = BaseParamsManager.GetParamsInstance(i);
-                _arrSaved[i] = new BaseDBParams { DbConnectType = p.DbConnectType, ConnectionString = p.ConnectionString, CharSet = p.CharSet, DBConnectSize = p.DBConnectSize, SetFinished = p.SetFinished };
+                _arrSaved[i] = CopyParams(BaseParamsManager.GetParamsInstance(i), new BaseDBParams());
             }
             LogInfo.GetInstance().FileLogPath = _strTmpLog;
             LogInfo.GetInstance().SwitchWriteErrLog = true;
@@ -37,8 +44,7 @@ namespace Tests
         {
             for (int i = 0; i < _arrSaved.Length; i++)
             {
-                BaseDBParams p = BaseParamsManager.GetParamsInstance(i), s = _arrSaved[i];
-                p.DbConnectType = s.DbConnectType; p.ConnectionString = s.ConnectionString; p.CharSet = s.CharSet; p.DBConnectSize = s.DBConnectSize; p.SetFinished = s.SetFinished;
+                CopyParams(_arrSaved[i], BaseParamsManager.GetParamsInstance(i));
             }
             BaseDBManager.Reset();
             LogInfo.GetInstance().FileLogPath = _strLogPath;

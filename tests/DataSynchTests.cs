@@ -29,8 +29,7 @@ namespace Tests
         {
             for (int i = 0; i < 2; i++)
             {
-                BaseDBParams p = BaseParamsManager.GetParamsInstance(i);
-                _arrSaved[i] = new BaseDBParams { DbConnectType = p.DbConnectType, ConnectionString = p.ConnectionString, CharSet = p.CharSet, DBConnectSize = p.DBConnectSize, SetFinished = p.SetFinished };
+                _arrSaved[i] = DBManagerTests.CopyParams(BaseParamsManager.GetParamsInstance(i), new BaseDBParams());
             }
             _strSynchDir = Path.Combine(_strDir, "sync");
             Directory.CreateDirectory(_strSynchDir);
@@ -54,8 +53,7 @@ namespace Tests
             for (int i = 0; i < 2; i++)
             {
                 BaseDBManager.getInstance(i).CloseAllConnection();
-                BaseDBParams p = BaseParamsManager.GetParamsInstance(i);
-                p.DbConnectType = _arrSaved[i].DbConnectType; p.ConnectionString = _arrSaved[i].ConnectionString; p.CharSet = _arrSaved[i].CharSet; p.DBConnectSize = _arrSaved[i].DBConnectSize; p.SetFinished = _arrSaved[i].SetFinished;
+                DBManagerTests.CopyParams(_arrSaved[i], BaseParamsManager.GetParamsInstance(i));
             }
             BaseDBManager.Reset();
             AccessMDBOperate._hasAllTables.Clear();

@@ -34,8 +34,7 @@ namespace Tests
 
         public MorningDiaryTests()
         {
-            BaseDBParams p = BaseParamsManager.GetParamsInstance(0);
-            _objSaved = new BaseDBParams { DbConnectType = p.DbConnectType, ConnectionString = p.ConnectionString, CharSet = p.CharSet, DBConnectSize = p.DBConnectSize, SetFinished = p.SetFinished };
+            _objSaved = DBManagerTests.CopyParams(BaseParamsManager.GetParamsInstance(0), new BaseDBParams());
             Directory.CreateDirectory(_strDir);
             BaseDBManager.Reset();
             AccessMDBOperate._hasAllTables.Clear();
@@ -69,8 +68,7 @@ namespace Tests
             GlobalDefine.g_strBlankContentArray = (string[])MacroDefine.g_strDefaultContentArray.Clone();
             GlobalDefine.g_bReLogin = false;
             BaseDBManager.getInstance().CloseAllConnection();
-            BaseDBParams p = BaseParamsManager.GetParamsInstance(0);
-            p.DbConnectType = _objSaved.DbConnectType; p.ConnectionString = _objSaved.ConnectionString; p.CharSet = _objSaved.CharSet; p.DBConnectSize = _objSaved.DBConnectSize; p.SetFinished = _objSaved.SetFinished;
+            DBManagerTests.CopyParams(_objSaved, BaseParamsManager.GetParamsInstance(0));
             BaseDBManager.Reset();
             AccessMDBOperate._hasAllTables.Clear();
             LogInfo.GetInstance().FileLogPath = _strLogPath;

@@ -4,8 +4,9 @@
  * this libuser32.so, built by CaltaTia.csproj with gcc).
  * GetLastInputInfo does the real work on the X display: the time of the last key or mouse input
  * comes from the XScreenSaver extension, on the clock of Mono's Environment.TickCount
- * (CLOCK_MONOTONIC, milliseconds). RegisterHotKey grabs its key on the root window of the X display
- * (letters A-Z and digits 0-9, with Alt, Control, Shift and Windows); one thread, on a display
+ * (CLOCK_MONOTONIC_COARSE, milliseconds), so it is never ahead of a later TickCount.
+ * RegisterHotKey grabs its key on the root window of the X display (letters A-Z and digits 0-9,
+ * with Alt, Control, Shift and Windows); one thread, on a display
  * connection of its own, waits for the grabbed key presses and, once the modifier keys are let go
  * (their releases reach the focused window as usual), posts WM_HOTKEY with the hotkey's id to the
  * window that registered it, the way Mono's X11 driver posts a message: a ClientMessage of type
@@ -51,7 +52,7 @@ int GetLastInputInfo(LASTINPUTINFO *plii)
     {
         return 0;
     }
-    clock_gettime(CLOCK_MONOTONIC, &ts);
+    clock_gettime(CLOCK_MONOTONIC_COARSE, &ts);
     plii->dwTime = (uint32_t)((uint64_t)ts.tv_sec * 1000 + ts.tv_nsec / 1000000 - pInfo->idle);
     return 1;
 }
